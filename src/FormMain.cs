@@ -13,7 +13,6 @@ using BriviNex.Scanning;
 using BriviNex.Config;
 using BriviNex.Ports;
 using BriviNex.Ports.Ethernet;
-using BriviNex.Ports.Real32;
 using BriviNex.Ports.Serial;
 using BriviNex.Messages;
 using BriviNex.Protocols.ROD4plus;

@@ -15,7 +15,6 @@ namespace BriviNex.Config
   using BriviNex.Ports.Serial;
   using BriviNex.Protocols;
   using BriviNex.Properties;
-  using BriviNex.RODplusApplication;
 
   using ROD4 = BriviNex.Protocols.ROD4;
   using ROD4plus = BriviNex.Protocols.ROD4plus;
@@ -1652,7 +1651,7 @@ namespace BriviNex.Config
                                     segment.Number, 
                                     "MIN", 
                                     "X", 
-                                    segment.MinX.Value);
+                                    segment.MinX);
           }
           else
           {
@@ -1673,7 +1672,7 @@ namespace BriviNex.Config
                                     segment.Number, 
                                     "MAX", 
                                     "X", 
-                                    segment.MaxX.Value);
+                                    segment.MaxX);
           }
           else
           {
@@ -1694,7 +1693,7 @@ namespace BriviNex.Config
                                     segment.Number, 
                                     "MIN", 
                                     "Y", 
-                                    segment.MinY.Value);
+                                    segment.MinY);
           }
           else
           {
@@ -1716,7 +1715,7 @@ namespace BriviNex.Config
                                     segment.Number, 
                                     "MAX", 
                                     "Y", 
-                                    segment.MaxY.Value);
+                                    segment.MaxY);
           }
           else
           {
@@ -1738,7 +1737,7 @@ namespace BriviNex.Config
                                     segment.Number, 
                                     "MIN", 
                                     "R", 
-                                    segment.MinRadius.Value);
+                                    segment.MinRadius);
           }
           else
           {
@@ -1760,7 +1759,7 @@ namespace BriviNex.Config
                                     segment.Number, 
                                     "MAX", 
                                     "R", 
-                                    segment.MaxRadius.Value);
+                                    segment.MaxRadius);
           }
           else
           {

@@ -100,6 +100,10 @@ namespace BriviNex.Ports
         /// <summary> Separator between numbers and commands</summary>
         public const string SEPARATOR = " ";
 
+        /// <summary> Frame characters of commands and replies: PortBase's STX and ETX</summary>
+        public const char START_OF_TEXT = STX;
+        public const char END_OF_TEXT = ETX;
+
         #endregion
 
         #region Config-File

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BriviNex.Util;
 using BriviNex.Config;
 
 namespace BriviNex.Recording

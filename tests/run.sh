@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Builds the program and its tests, runs every test under Mono and ends with "N passed, N failed".
+set -o pipefail
+cd "$(dirname "$0")/.."
+dotnet build tests/BriviNex.Tests/BriviNex.Tests.csproj -nologo -v quiet || exit 1
+out=tests/BriviNex.Tests/bin/Debug/net48
+runner=(mono "$out/xunit.console.exe" "$out/BriviNex.Tests.dll" -noappdomain -parallel none)
+if [ -z "$DISPLAY" ]; then runner=(xvfb-run -a "${runner[@]}"); fi
+log=$(mktemp)
+MONO_IOMAP=all "${runner[@]}" | tee "$log"
+status=$?
+summary=$(grep -E 'Total: [0-9]+' "$log" | tail -1)
+total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"
+[ "$status" -eq 0 ] && [ -n "$summary" ] && [ "$failed" -eq 0 ] && [ "$errors" -eq 0 ]
