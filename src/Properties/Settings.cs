@@ -15,6 +15,19 @@ namespace BriviNex.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Mono writes a setting that still holds its default value as empty, so every value is
+        /// assigned before saving.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+            {
+                this[property.Name] = this[property.Name];
+            }
+            base.Save();
+        }
+
         [UserScopedSetting]
         [DefaultSettingValue("en-GB")]
         public string Culture

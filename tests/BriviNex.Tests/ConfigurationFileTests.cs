@@ -58,6 +58,17 @@ namespace BriviNex.Tests
         }
 
         [Fact]
+        public void UserSettingsNotReadBeforeASaveKeepTheirValues()
+        {
+            Properties.Settings settings = new Properties.Settings();
+            settings.Segment1 = string.Empty;
+
+            settings.Save();
+
+            Assert.Equal("127.0.0.1", new Properties.Settings().IPAddress);
+        }
+
+        [Fact]
         public void BinaryRangeSurvivesSaveAndOpenClampedToTheRays()
         {
             Configuration configuration = Restored();
