@@ -3,11 +3,13 @@
 set -o pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/BriviNex.Tests/BriviNex.Tests.csproj -nologo -v quiet || exit 1
+gcc -shared -fPIC -o stubs/ptyshim/libptyshim.so stubs/ptyshim/ptyshim.c -ldl || exit 1
 out=tests/BriviNex.Tests/bin/Debug/net48
 runner=(mono "$out/xunit.console.exe" "$out/BriviNex.Tests.dll" -noappdomain -parallel none)
 if [ -z "$DISPLAY" ]; then runner=(xvfb-run -a "${runner[@]}"); fi
 log=$(mktemp)
-MONO_IOMAP=all "${runner[@]}" | tee "$log"
+export XDG_DATA_HOME=$(mktemp -d)   # the user settings the tests save
+MONO_IOMAP=all LD_PRELOAD="$PWD/stubs/ptyshim/libptyshim.so" "${runner[@]}" | tee "$log"
 status=$?
 summary=$(grep -E 'Total: [0-9]+' "$log" | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")

@@ -166,7 +166,7 @@ namespace BriviNex.Ports.Serial
                         mSerialPort.Open();
                         // Drops anything left from earlier traffic, then stops the data output so
                         // later replies are not mixed with scan data.
-                        mSerialPort.ReadExisting();
+                        if (mSerialPort.BytesToRead > 0) mSerialPort.ReadExisting();
                         mSerialPort.DiscardInBuffer();
                         StopProcessingDataOutput();
                     }
@@ -279,7 +279,7 @@ namespace BriviNex.Ports.Serial
                 {
                     // Each step has its own try block, so a failed read still lets Close run, and
                     // neither step throws.
-                    try { mSerialPort.ReadExisting(); }
+                    try { if (mSerialPort.BytesToRead > 0) mSerialPort.ReadExisting(); }
                     catch { }
                     try { mSerialPort.Close(); }
                     catch { }
@@ -342,7 +342,7 @@ namespace BriviNex.Ports.Serial
             // own, so another thread could get in between.
             lock (LockObject)
             {
-                mSerialPort.ReadExisting();
+                if (mSerialPort.BytesToRead > 0) mSerialPort.ReadExisting();
                 mSerialPort.DiscardInBuffer();
             }
 

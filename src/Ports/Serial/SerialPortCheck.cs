@@ -165,7 +165,7 @@ namespace BriviNex.Ports.Serial
                 {
                     // Repeats with a 500 ms pause until no more bytes arrive, so late bytes from
                     // earlier traffic cannot mix into the version reply.
-                    port.ReadExisting();
+                    if (port.BytesToRead > 0) port.ReadExisting();
                     port.DiscardInBuffer();
                     Thread.Sleep(500);
                 } while (port.BytesToRead > 0);

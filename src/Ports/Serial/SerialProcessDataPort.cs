@@ -58,7 +58,7 @@ namespace BriviNex.Ports.Serial
 					mSerialPort.Open();
 					// Drops anything already queued right after opening, so stale bytes are not
 					// taken as the first reply.
-					mSerialPort.ReadExisting();
+					if (mSerialPort.BytesToRead > 0) mSerialPort.ReadExisting();
 					mSerialPort.DiscardInBuffer();
 				}
 			}
@@ -79,7 +79,7 @@ namespace BriviNex.Ports.Serial
 					try
 					{
 						// read any data left in the communication buffer
-						mSerialPort.ReadExisting();
+						if (mSerialPort.BytesToRead > 0) mSerialPort.ReadExisting();
 					}
 					catch (InvalidOperationException)
 					{}
