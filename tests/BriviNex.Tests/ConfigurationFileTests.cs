@@ -52,7 +52,7 @@ namespace BriviNex.Tests
             Assert.Equal(12, loaded.SegmentList.Count);
             Assert.Equal(segment.ToString(), loaded.SegmentList[1].ToString());
             Assert.Equal(protocol.SegmentList[0].ToString(), loaded.SegmentList[0].ToString());
-            Assert.Equal("127.0.0.1", opened.RODplusIPAddress);
+            Assert.Equal(Properties.Settings.Default.IPAddress, opened.RODplusIPAddress);
             Assert.Equal(YChannel.Y2, opened.ConfigurationChannel);
             Assert.Equal(YChannel.Y2, opened.ProcessDataChannel);
         }
@@ -60,12 +60,13 @@ namespace BriviNex.Tests
         [Fact]
         public void UserSettingsNotReadBeforeASaveKeepTheirValues()
         {
+            string address = new Properties.Settings().IPAddress;
             Properties.Settings settings = new Properties.Settings();
             settings.Segment1 = string.Empty;
 
             settings.Save();
 
-            Assert.Equal("127.0.0.1", new Properties.Settings().IPAddress);
+            Assert.Equal(address, new Properties.Settings().IPAddress);
         }
 
         [Fact]

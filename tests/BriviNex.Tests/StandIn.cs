@@ -18,6 +18,13 @@ namespace BriviNex.Tests
     /// </summary>
     sealed class StandIn : IDisposable
     {
+        /// <summary>
+        /// Addresses of this network run the stand-in in the network namespace that tests/run.sh
+        /// makes, a test host seen from here through a veth pair.
+        /// </summary>
+        const string TestHostNetwork = "10.200.0.";
+        const string TestHostNamespace = "brivinex-test";
+
         static int nextLine = 70;
 
         readonly List<Process> processes = new List<Process>();
@@ -40,7 +47,10 @@ namespace BriviNex.Tests
             }
 
             ManualResetEvent ready = new ManualResetEvent(false);
-            Process device = Start("mono", Path.Combine(Root, "stubs/RodDevice/bin/Debug/net48/RodDevice.exe") + arguments);
+            string exe = Path.Combine(Root, "stubs/RodDevice/bin/Debug/net48/RodDevice.exe");
+            Process device = address.StartsWith(TestHostNetwork)
+                ? Start("ip", "netns exec " + TestHostNamespace + " mono " + exe + arguments)
+                : Start("mono", exe + arguments);
             device.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("Firmware")) ready.Set(); };
             device.BeginOutputReadLine();
             if (!ready.WaitOne(15000))
