@@ -371,6 +371,9 @@ namespace BriviNex
 		/// </summary>
 		private void FormMain_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			// Mono validates every child control on closing and cancels when one refuses its value
+			// (the IP editor refuses the loopback address), so the close is let through.
+			e.Cancel = false;
 			mConfiguration.ClosePorts();
 			if (mConfiguration.Protocol is ROD4plusAsciiProtocol) 
 				formProtocol.UpdateSegmentList(((ROD4plusAsciiProtocol)mConfiguration.Protocol).SegmentList);
