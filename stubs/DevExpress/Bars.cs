@@ -13,10 +13,10 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraBars
 {
     public enum BarButtonStyle { Default, Check }
-    public enum BarDockStyle { None, Left, Top, Right, Bottom }
+    public enum BarDockStyle { Top, Bottom }
     public enum BarCanDockStyle { All, Bottom }
-    public enum BarItemLinkAlignment { Default, Left, Right }
-    public enum BarStaticItemSize { None, Content, Spring }
+    public enum BarItemLinkAlignment { Default, Right }
+    public enum BarStaticItemSize { Content, None }
     public enum BarLinkUserDefines { None, PaintStyle }
     public enum BarItemPaintStyle { Standard, CaptionGlyph }
     public enum AnimationType { Default, System }
@@ -104,7 +104,6 @@ namespace DevExpress.XtraBars
     public abstract class BarItem : Component
     {
         private string caption;
-        private bool enabled = true;
         internal readonly List<ToolStripItem> StripItems = new List<ToolStripItem>();
 
         public string Caption
@@ -114,16 +113,6 @@ namespace DevExpress.XtraBars
             {
                 caption = value;
                 foreach (ToolStripItem stripItem in StripItems) stripItem.Text = value;
-            }
-        }
-
-        public bool Enabled
-        {
-            get { return enabled; }
-            set
-            {
-                enabled = value;
-                foreach (ToolStripItem stripItem in StripItems) stripItem.Enabled = value;
             }
         }
 
@@ -159,7 +148,6 @@ namespace DevExpress.XtraBars
         {
             ToolStripItem stripItem = CreateStripItem(manager, inMenu);
             stripItem.Text = caption;
-            stripItem.Enabled = enabled;
             ImageList images = manager.Images as ImageList;
             if (images != null && ImageIndex >= 0 && ImageIndex < images.Images.Count)
                 stripItem.Image = images.Images[ImageIndex];
@@ -216,24 +204,23 @@ namespace DevExpress.XtraBars
 
         internal override ToolStripItem CreateStripItem(BarManager manager, bool inMenu)
         {
-            ToolStripDropDownItem stripItem = inMenu
-                ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
+            ToolStripMenuItem stripItem = new ToolStripMenuItem();
             BarManager.AddLinks(manager, stripItem.DropDownItems, LinksPersistInfo, true, false);
             return stripItem;
         }
     }
 
-    /// <summary>A text field; in the status bar, right-aligned items are pushed to the right edge.</summary>
+    /// <summary>A text field; in the status bar, right-aligned items are pushed to the right edge.
+    /// AutoSize None gives a fixed width, Border a sunken frame.</summary>
     public class BarStaticItem : BarItem
     {
         public BarItemLinkAlignment Alignment { get; set; }
-        public BarStaticItemSize AutoSize { get; set; } = BarStaticItemSize.Content;
+        public BarStaticItemSize AutoSize { get; set; }
         public BorderStyles Border { get; set; }
         public StringAlignment TextAlignment { get; set; }
 
         internal override ToolStripItem CreateStripItem(BarManager manager, bool inMenu)
         {
-            if (inMenu) return base.CreateStripItem(manager, true);
             ToolStripStatusLabel label = new ToolStripStatusLabel();
             if (Border != BorderStyles.NoBorder && Border != BorderStyles.Default)
             {
@@ -247,7 +234,6 @@ namespace DevExpress.XtraBars
                 label.AutoSize = false;
                 label.Width = 60;
             }
-            label.Spring = AutoSize == BarStaticItemSize.Spring;
             return label;
         }
     }
@@ -333,7 +319,8 @@ namespace DevExpress.XtraBars
             {
                 ToolStrip strip = bar == MainMenu ? new MenuStrip()
                     : bar == StatusBar ? new StatusStrip() : new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
-                strip.Dock = strip is StatusStrip ? DockStyle.Bottom : DockStyle.Top;   // Mono springs status items only when docked at the bottom
+                strip.Dock = DockStyle.Top;
+                if (bar == StatusBar) strip.LayoutStyle = ToolStripLayoutStyle.HorizontalStackWithOverflow;
                 strip.Text = bar.Text;
                 AddLinks(this, strip.Items, bar.LinksPersistInfo, bar == MainMenu, bar == StatusBar);
                 bar.Strip = strip;
@@ -347,26 +334,32 @@ namespace DevExpress.XtraBars
             }
         }
 
+        /// <summary>Adds the links' strip items; beginGroup puts a separator (in the status bar a gap)
+        /// before an item, and right-aligned status items go to the right edge in their order.</summary>
         internal static void AddLinks(BarManager manager, ToolStripItemCollection target, List<LinkPersistInfo> links, bool inMenu, bool statusBar)
         {
-            bool pushedRight = false;
+            List<ToolStripItem> right = new List<ToolStripItem>();
             foreach (LinkPersistInfo info in links)
             {
-                BarStaticItem staticItem = info.Link.Item as BarStaticItem;
-                if (statusBar && !pushedRight && staticItem != null && staticItem.Alignment == BarItemLinkAlignment.Right)
-                {
-                    target.Add(new ToolStripStatusLabel { Spring = true });
-                    pushedRight = true;
-                }
                 ToolStripItem stripItem = info.Link.Item.Show(manager, info.Link, inMenu);
-                if (info.BeginGroup && target.Count > 0)
+                BarStaticItem staticItem = info.Link.Item as BarStaticItem;
+                if (statusBar)
                 {
-                    // a separator would stop Mono's status strip from pushing items right
-                    if (statusBar) stripItem.Margin = new Padding(16, 0, 0, 0);
-                    else target.Add(new ToolStripSeparator());
+                    if (info.BeginGroup) stripItem.Margin = new Padding(16, 0, 0, 0);
+                    if (staticItem != null && staticItem.Alignment == BarItemLinkAlignment.Right)
+                    {
+                        stripItem.Alignment = ToolStripItemAlignment.Right;
+                        right.Insert(0, stripItem);   // laid out from the right edge
+                        continue;
+                    }
+                }
+                else if (info.BeginGroup && target.Count > 0)
+                {
+                    target.Add(new ToolStripSeparator());
                 }
                 target.Add(stripItem);
             }
+            foreach (ToolStripItem stripItem in right) target.Add(stripItem);
         }
     }
 }

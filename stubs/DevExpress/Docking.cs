@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Docking
 {
-    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
+    public enum DockingStyle { Float, Right }
 
     /// <summary>Visible: shown docked. AutoHide: docked but folded to a strip until its strip is
     /// clicked. Hidden: not shown.</summary>
@@ -47,6 +47,7 @@ namespace DevExpress.XtraBars.Docking
             foreach (AutoHideContainer container in AutoHideContainers)
             {
                 Control parent = container.Parent ?? Form;
+                if (parent == null) continue;
                 int index = container.Parent != null ? parent.Controls.GetChildIndex(container) : 0;
                 foreach (DockPanel panel in new List<DockPanel>(GetPanels(container)))
                 {
@@ -112,12 +113,7 @@ namespace DevExpress.XtraBars.Docking
             set
             {
                 dock = value;
-                base.Dock = value == DockingStyle.Top ? System.Windows.Forms.DockStyle.Top
-                    : value == DockingStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
-                    : value == DockingStyle.Left ? System.Windows.Forms.DockStyle.Left
-                    : value == DockingStyle.Right ? System.Windows.Forms.DockStyle.Right
-                    : value == DockingStyle.Fill ? System.Windows.Forms.DockStyle.Fill
-                    : System.Windows.Forms.DockStyle.None;
+                base.Dock = value == DockingStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.None;
             }
         }
 

@@ -19,21 +19,15 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum ButtonPredefines { Combo }
 
-    /// <summary>What an editor does with a value its validation refused.</summary>
-    public enum ExceptionMode
-    {
-        /// <summary>Keep the focus in the editor and show the error text beside it.</summary>
-        DisplayError,
-        /// <summary>Keep the focus in the editor without a message.</summary>
-        NoAction
-    }
+    /// <summary>What an editor does with a value its validation refused: DisplayError keeps the
+    /// focus in the editor and shows the error text.</summary>
+    public enum ExceptionMode { DisplayError }
 
     /// <summary>A button of a button editor (drop-down, spin); drawn by the WinForms control itself.</summary>
     public class EditorButton
     {
-        public EditorButton() : this(ButtonPredefines.Combo) { }
-        public EditorButton(ButtonPredefines kind) { Kind = kind; }
-        public ButtonPredefines Kind { get; }
+        public EditorButton() { }
+        public EditorButton(ButtonPredefines kind) { }
     }
 
     public class RadioGroupItem
@@ -113,9 +107,9 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum AutoCompleteType { Default, None, Strong, Optimistic }
+    public enum AutoCompleteType { Default }
 
-    public enum MaskType { None, Numeric, RegEx, Regular, Simple }
+    public enum MaskType { None, Numeric }
 
     /// <summary>Edit mask settings: kept, not enforced (the program checks its values in Validating).</summary>
     public class MaskProperties

@@ -25,7 +25,7 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     }
 
-    public enum LineLocation { Default, Top, Bottom }
+    public enum LineLocation { Default, Bottom }
 
     /// <summary>A label that sizes itself to its text.</summary>
     public class LabelControl : Label
@@ -92,11 +92,9 @@ namespace DevExpress.XtraEditors
             validation = new EditorValidation(this);
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemTextEdit Properties { get; } = new RepositoryItemTextEdit();
 
         /// <summary>The text; set from any value's text.</summary>
-        [Browsable(false)]
         public object EditValue
         {
             get { return Text; }
@@ -131,7 +129,6 @@ namespace DevExpress.XtraEditors
             ApplyProperties();
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemMemoEdit Properties { get; } = new RepositoryItemMemoEdit();
 
         private void ApplyProperties()
@@ -153,7 +150,6 @@ namespace DevExpress.XtraEditors
             ApplyProperties();
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemSpinEdit Properties { get; } = new RepositoryItemSpinEdit();
 
         /// <summary>The value; one outside the range is brought to its nearer limit.</summary>
@@ -163,7 +159,6 @@ namespace DevExpress.XtraEditors
             set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
         }
 
-        [Browsable(false)]
         public object EditValue
         {
             get { return Value; }
@@ -223,11 +218,9 @@ namespace DevExpress.XtraEditors
                     ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemComboBox Properties { get; }
 
         /// <summary>The selected item, else the text.</summary>
-        [Browsable(false)]
         public object EditValue
         {
             get { return SelectedItem ?? Text; }
@@ -269,10 +262,8 @@ namespace DevExpress.XtraEditors
             Properties.Changed += (s, e) => BuildButtons();
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemRadioGroup Properties { get; } = new RepositoryItemRadioGroup();
 
-        [Browsable(false)]
         public object EditValue
         {
             get { return editValue; }
@@ -291,7 +282,7 @@ namespace DevExpress.XtraEditors
         private void BuildButtons()
         {
             SuspendLayout();
-            Controls.Clear();
+            while (Controls.Count > 0) Controls[0].Dispose();
             foreach (RadioGroupItem item in Properties.Items)
             {
                 RadioButton button = new RadioButton { Text = item.Description, Tag = item, AutoSize = false };
@@ -345,7 +336,6 @@ namespace DevExpress.XtraEditors
             Properties.Changed += (s, e) => { Maximum = Properties.Maximum; Step = Properties.Step; };
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemProgressBar Properties { get; } = new RepositoryItemProgressBar();
 
         public int Position

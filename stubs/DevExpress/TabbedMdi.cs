@@ -9,7 +9,7 @@ using DevExpress.XtraBars;
 
 namespace DevExpress.XtraTab
 {
-    public enum TabButtons { None, Close }
+    public enum TabButtons { None }
 
     public enum TabButtonShowMode { Default, WhenNeeded }
 }

@@ -9,7 +9,7 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean { Default, True, False }
 
-    public enum HorzAlignment { Default, Near, Center, Far }
+    public enum HorzAlignment { Default, Far }
 
     public class TextOptions
     {
