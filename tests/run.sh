@@ -17,7 +17,7 @@ ip -n brivinex-test link set brivinex-host up && ip -n brivinex-test link set lo
 trap 'ip netns del brivinex-test' EXIT
 log=$(mktemp)
 export XDG_DATA_HOME=$(mktemp -d)   # the user settings the tests save
-MONO_IOMAP=all LD_PRELOAD="$PWD/stubs/ptyshim/libptyshim.so" "${runner[@]}" | tee "$log"
+MONO_IOMAP=all LD_PRELOAD="$PWD/stubs/ptyshim/libptyshim.so" timeout 1800 "${runner[@]}" | tee "$log"
 status=$?
 summary=$(grep -E 'Total: [0-9]+' "$log" | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")

@@ -1,8 +1,13 @@
+using System;
+using System.Data;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Windows.Forms;
 
 using BriviNex.Config;
+using BriviNex.Ports;
 using BriviNex.Ports.Ethernet;
 using BriviNex.Protocols;
 using BriviNex.Protocols.ROD4;
@@ -107,6 +112,61 @@ namespace BriviNex.Tests
                 MessageBoxes.Pump(300);
                 Assert.Equal(new[] { UIMessages.MsgInfo }, messageBoxes.Captions);
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void ChosenProcessDataChannelIsSetOnTheDeviceAndItsPortBuilt()
+        {
+            using (StandIn device = new StandIn("127.0.0.25", serialLines: true))
+            {
+                Configuration configuration = device.Configuration(new ROD4BinaryProtocol());
+                FormCommunication form = new FormCommunication();
+                form.Initialize(configuration);
+                form.Show();
+                RadioGroup processData = Find<ChannelUsage>(form, "channelUsage").Controls.OfType<GroupControl>()
+                    .Select(group => group.Controls.OfType<RadioGroup>().Single()).Single(group => group.Controls.Count == 2);
+
+                processData.Controls.OfType<RadioButton>().Single(button => button.Text == UIMessages.LabelEthernet).PerformClick();
+
+                Assert.Equal(YChannel.Y2, configuration.ProcessDataChannel);
+                Assert.IsType<EthernetProcessDataPort>(configuration.ProcessDataPort);
+                Assert.Equal(YChannel.Y2, configuration.ConfigurationPort.GetChannel());
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ValidSegmentTableEditsReachTheProtocolAndInvalidOnesDoNot()
+        {
+            ROD4plusAsciiProtocol protocol = new ROD4plusAsciiProtocol();
+            protocol.CoordinateType = CoordinateType.Cartesian;
+            Configuration configuration = new Configuration();
+            configuration.IsInitializing = true;
+            configuration.Protocol = protocol;
+            configuration.ConfigurationChannel = YChannel.Y2;
+            configuration.ProcessDataChannel = YChannel.Y2;
+            using (MessageBoxes messageBoxes = new MessageBoxes())
+            using (FormProtocol form = new FormProtocol())
+            {
+                form.Initialize(configuration);
+                form.Show();
+                BindingSource rows = (BindingSource)Find<ControlSegments>(form, "ControlSegments").Controls.OfType<DataGridView>().Single().DataSource;
+                DataRowView row = (DataRowView)rows[1];
+
+                row["Aktiv"] = true;
+                row["Stop"] = 200;
+                row.EndEdit();
+                Assert.True(protocol.SegmentList[1].Active);
+                Assert.Equal(200, protocol.SegmentList[1].Stop);
+
+                row["MaxX"] = 100;
+                row.EndEdit();
+                row["MinX"] = 500;
+                row.EndEdit();
+                Assert.Equal(100, protocol.SegmentList[1].MaxX);
+                Assert.Null(protocol.SegmentList[1].MinX);
+                Assert.Equal(new[] { UIMessages.MsgErroneousSegmentsCaption }, messageBoxes.Captions.Distinct());
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -69,9 +70,9 @@ namespace BriviNex.Tests
         }
 
         /// <summary>
-        /// Where the settings point the main window, and its stand-in listens.
+        /// Where the settings and default.r4p point the main window, and its stand-in listens.
         /// </summary>
-        const string Address = "127.0.0.30";
+        const string Address = "127.0.0.1";
 
         static FormMain Start()
         {
@@ -108,19 +109,21 @@ namespace BriviNex.Tests
             {
                 Configuration configuration = (Configuration)Field(form, "mConfiguration");
                 Click(form, "barButtonNew");
-                ROD4plusAsciiProtocol protocol = Assert.IsType<ROD4plusAsciiProtocol>(configuration.Protocol);
-                SegmentList edited = new ROD4plusAsciiProtocol().SegmentList;
-                edited[4].Active = true;
-                edited[4].Start = 50;
-                edited[4].Stop = 60;
+                Assert.IsType<ROD4plusAsciiProtocol>(configuration.Protocol);
                 ControlSegments table = Descendants((Form)Field(form, "formProtocol")).OfType<ControlSegments>().Single();
-                table.UpdateSegmentTable(edited, configuration.DeviceCapabilities, protocol.CoordinateType);
+                DataRowView row = (DataRowView)((BindingSource)table.Controls.OfType<DataGridView>().Single().DataSource)[4];
+                foreach (string column in new[] { "Stop", "Start", "Aktiv" })
+                {
+                    row[column] = column == "Aktiv" ? (object)true : column == "Start" ? 50 : 60;
+                    row.EndEdit();
+                }
 
                 typeof(FormMain).GetMethod("SaveFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { fileName });
 
                 Configuration opened = new Configuration();
                 opened.Load(fileName);
-                Assert.Equal(edited[4].ToString(), ((ROD4plusAsciiProtocol)opened.Protocol).SegmentList[4].ToString());
+                Segment saved = ((ROD4plusAsciiProtocol)opened.Protocol).SegmentList[4];
+                Assert.Equal(new object[] { true, 50, 60 }, new object[] { saved.Active, saved.Start, saved.Stop });
                 form.Close();
             }
             File.Delete(fileName);
@@ -181,6 +184,49 @@ namespace BriviNex.Tests
                 Assert.False(form.Visible);
                 Assert.False(configuration.ProcessDataPort.IsOpen);
                 Assert.Equal(ProtocolId.ROD4plusAscii.ToString(), new Properties.Settings().Protocol);
+            }
+        }
+
+        [Fact]
+        public void MeasuringListsTheAsciiScansInTheProcessDataPanel()
+        {
+            using (StandIn device = new StandIn(Address))
+            using (FormMain form = Start())
+            {
+                Click(form, "barButtonNew");
+                ListBox scans = ((Control)Field(form, "controlProcessData1")).Controls.OfType<ListBox>().Single();
+
+                ClickToolbox(form, "navBarItemMplus");
+                MessageBoxes.Pump(5000, () => scans.Items.Count > 1);
+                ClickToolbox(form, "navBarItemMminus");
+                MessageBoxes.Pump(500);
+
+                Assert.True(scans.Items.Count > 1);
+                Assert.Matches("^[0-9]+#1;", (string)scans.Items[0]);
+                int count = scans.Items.Count;
+                MessageBoxes.Pump(500);
+                Assert.Equal(count, scans.Items.Count);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ConfigurationIsSavedToAndLoadedFromTheDevice()
+        {
+            using (StandIn device = new StandIn(Address))
+            using (FormMain form = Start())
+            {
+                Configuration configuration = (Configuration)Field(form, "mConfiguration");
+                Click(form, "barButtonNew");
+                ((ROD4plusAsciiProtocol)configuration.Protocol).CoordinateType = CoordinateType.Cartesian;
+
+                Click(form, "barButtonItemSaveRod4");
+                configuration.Protocol = new Protocols.ROD4.ROD4BinaryProtocol();
+                Click(form, "barButtonItemLoadFromRod4plus");
+
+                ROD4plusAsciiProtocol loaded = Assert.IsType<ROD4plusAsciiProtocol>(configuration.Protocol);
+                Assert.Equal(CoordinateType.Cartesian, loaded.CoordinateType);
+                form.Close();
             }
         }
 
