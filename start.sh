@@ -5,6 +5,10 @@
 # stand-in, e.g. --version 01.00.00.
 set -e
 cd "$(dirname "$0")"
+# Help opens its PDF files through xdg-open in a PDF viewer.
+if ! command -v xdg-open > /dev/null || ! command -v mupdf > /dev/null; then
+    apt-get update -qq && apt-get install -y -qq xdg-utils mupdf > /dev/null
+fi
 dotnet build src/BriviNex.csproj -nologo -v quiet
 dotnet build stubs/RodDevice/RodDevice.csproj -nologo -v quiet
 dotnet build stubs/RODsoft/RODsoft.csproj -nologo -v quiet

@@ -11,6 +11,11 @@ namespace BriviNex
     {
         private const int MAX_LINES = 100;
 
+        /// <summary>
+        /// More than a line of the panel shows; a whole scan text makes every repaint slow.
+        /// </summary>
+        private const int MAX_LINE_LENGTH = 200;
+
         private readonly ListBox listScans = new ListBox();
 
         public ControlProcessData()
@@ -19,14 +24,20 @@ namespace BriviNex
             Controls.Add(listScans);
         }
 
+        /// <summary>
+        /// Adds a scan's text; a scan without text (binary protocol) is passed over.
+        /// </summary>
         public void AddProcessDataString(string scanText)
         {
+            if (scanText == null) return;
+            listScans.BeginUpdate();
             if (listScans.Items.Count == MAX_LINES)
             {
                 listScans.Items.RemoveAt(0);
             }
-            listScans.Items.Add(scanText);
+            listScans.Items.Add(scanText.Length > MAX_LINE_LENGTH ? scanText.Substring(0, MAX_LINE_LENGTH) : scanText);
             listScans.TopIndex = listScans.Items.Count - 1;
+            listScans.EndUpdate();
         }
 
         public void Clear()

@@ -693,13 +693,20 @@ namespace BriviNex
 			// The path is built as StartupPath\Help\ + name + two-letter region + ".pdf". For
 			// example, name "Manual" under de-DE gives Help\ManualDE.pdf.
 			RegionInfo ri = new RegionInfo(Thread.CurrentThread.CurrentCulture.LCID);
-			help.StartInfo.FileName = Application.StartupPath + @"\Help\" + helpFileName + ri.Name + ".pdf";
+			help.StartInfo.FileName = Path.Combine(Application.StartupPath, "Help", helpFileName + ri.Name + ".pdf");
 
 			// A missing file only shows a message, and a failed start shows the exception text.
 			if (File.Exists(help.StartInfo.FileName))
 			{
 				try
 				{
+					// Mono starts no viewer for a document: xdg-open is handed the file.
+					if (Environment.OSVersion.Platform == PlatformID.Unix)
+					{
+						help.StartInfo.Arguments = "\"" + help.StartInfo.FileName + "\"";
+						help.StartInfo.FileName = "xdg-open";
+						help.StartInfo.UseShellExecute = false;
+					}
 					help.Start();
 				}
 				catch (Exception ex)

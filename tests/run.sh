@@ -4,6 +4,7 @@ set -o pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/BriviNex.Tests/BriviNex.Tests.csproj -nologo -v quiet || exit 1
 gcc -shared -fPIC -o stubs/ptyshim/libptyshim.so stubs/ptyshim/ptyshim.c -ldl || exit 1
+mono stubs/RODsoft/bin/Debug/net48/ROD_hmi.exe --register || exit 1   # found by Start RODsoft
 out=tests/BriviNex.Tests/bin/Debug/net48
 runner=(mono "$out/xunit.console.exe" "$out/BriviNex.Tests.dll" -noappdomain -parallel none)
 if [ -z "$DISPLAY" ]; then runner=(xvfb-run -a "${runner[@]}"); fi

@@ -613,6 +613,8 @@ namespace BriviNex.Config
       string tmpAssemblyFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
       var defaultConfigFile = Path.Combine(tmpAssemblyFile, DEFAULT_CONFIG_FILE_NAME);
       Load(defaultConfigFile);
+      // default.r4p is no file of the user's: the next Save asks for a name.
+      mFilename = String.Empty;
     }
 
     /// <summary>
@@ -701,13 +703,13 @@ namespace BriviNex.Config
     }
 
     /// <summary>
-    /// Expects both ports to exist, because the channels are saved from the interfaces of the live
-    /// ports.
+    /// Saves the channels the user chose, not the interfaces of the live ports: the device's
+    /// reply to a channel query overwrites the configuration port's interface.
     /// </summary>
     internal void SaveToUserSettings(BriviNex.Properties.Settings settings)
     {
-      settings.ConfigurationChannel = ConfigurationPort.Interface.ToString();
-      settings.ProcessDataChannel   = ProcessDataPort.Interface.ToString();
+      settings.ConfigurationChannel = ConfigurationChannel.ToString();
+      settings.ProcessDataChannel   = ProcessDataChannel.ToString();
       settings.Protocol             = Protocol.ProtocolId.ToString();
       settings.IPAddress            = RODplusIPAddress;
       settings.SubnetMask           = SubnetMask;
@@ -732,6 +734,7 @@ namespace BriviNex.Config
       XmlDocument xmlDocument = new XmlDocument();
 
       xmlDocument.Load(filename);
+      mFilename = filename;
 
       if(xmlDocument.DocumentElement.Name == ROOT_ELEMENT)
       {

@@ -35,8 +35,6 @@ namespace BriviNex.Config
             this.serialControlPCY3.SerialPortNameChanged +=
                 new SerialControlPC.SerialPortNameChangedEventHandler(
                     this.serialControlPCY3_SerialPortNameChanged);
-            this.serialControlY4.BaudrateChanged +=
-                new SerialControlROD.BaudrateChangedEventHandler(this.serialControlY4_BaudrateChanged);
         }
 
         /// <summary>

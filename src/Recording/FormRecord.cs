@@ -245,9 +245,9 @@ namespace BriviNex.Recording {
 
                 FileStream fs;
                 try {
-                    // FileMode.Create creates the file, or empties it if it exists, while it is
-                    // opened with exclusive access.
-                    fs = fi.Open(FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+                    // FileMode.OpenOrCreate creates the file, or leaves an existing file's content,
+                    // while it is opened with exclusive access.
+                    fs = fi.Open(FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
                     fs.Close();
                 } catch (Exception) {
                     return false;

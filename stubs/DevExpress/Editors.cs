@@ -200,6 +200,8 @@ namespace DevExpress.XtraEditors
 
         protected override void OnValidating(CancelEventArgs e)
         {
+            // Mono keeps the typed text apart from Value until it is parsed: take it first.
+            ValidateEditText();
             base.OnValidating(e);
             validation.AfterValidating(e, InvalidValue);
         }

@@ -105,7 +105,7 @@ namespace DevExpress.XtraTabbedMdi
         {
             if (presenting) return;
             Form child = client.Controls.Count > 0 ? client.Controls[0] as Form : null;
-            if (child == null || !child.Visible) child = mdiParent.ActiveMdiChild;
+            if (child == null) child = mdiParent.ActiveMdiChild;
             if (child != null) Present(child);
         }
 

@@ -58,6 +58,27 @@ namespace BriviNex.Tests
         }
 
         [Fact]
+        public void SaveAfterOpenWritesTheOpenedFileAndNewLeavesNoName()
+        {
+            string other = fileName + ".other.r4p";
+            Configuration configuration = Restored();
+            configuration.Protocol = new ROD4BinaryProtocol();
+            configuration.Save(fileName);
+            configuration.Protocol = new ROD4plusAsciiProtocol();
+            configuration.Save(other);
+
+            configuration.Load(fileName);
+            configuration.Save();
+            Configuration opened = new Configuration();
+            opened.Load(other);
+            File.Delete(other);
+            configuration.ResetLocally();
+
+            Assert.IsType<ROD4plusAsciiProtocol>(opened.Protocol);
+            Assert.Equal(string.Empty, configuration.FileName);
+        }
+
+        [Fact]
         public void UserSettingsNotReadBeforeASaveKeepTheirValues()
         {
             string address = new Properties.Settings().IPAddress;

@@ -58,6 +58,9 @@ namespace BriviNex.Tests
                 Assert.Equal(YChannel.Y2, configuration.ProcessDataChannel);
                 Assert.Equal("127.0.0.12", configuration.RODplusIPAddress);
                 Assert.Equal(57600, configuration.Y4Baudrate);
+                Properties.Settings settings = new Properties.Settings();
+                configuration.SaveToUserSettings(settings);
+                Assert.Equal("Y3", settings.ConfigurationChannel);
             }
         }
 

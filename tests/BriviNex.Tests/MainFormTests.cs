@@ -28,7 +28,11 @@ namespace BriviNex.Tests
 
         static void Click(FormMain form, string item)
         {
-            string caption = ((BarItem)Field(form, item)).Caption;
+            ClickCaption(form, ((BarItem)Field(form, item)).Caption);
+        }
+
+        static void ClickCaption(FormMain form, string caption)
+        {
             ToolStripItem stripItem = Descendants(form).OfType<ToolStrip>()
                 .SelectMany(strip => Items(strip.Items)).First(i => i.Text == caption);
             stripItem.PerformClick();
@@ -74,9 +78,12 @@ namespace BriviNex.Tests
         /// </summary>
         const string Address = "127.0.0.1";
 
-        static FormMain Start()
+        static FormMain Start(string address = Address, string configurationChannel = "Y2")
         {
-            Properties.Settings.Default.IPAddress = Address;
+            Properties.Settings.Default.IPAddress = address;
+            Properties.Settings.Default.Protocol = ProtocolId.ROD4Binary.ToString();
+            Properties.Settings.Default.ConfigurationChannel = configurationChannel;
+            Properties.Settings.Default.ProcessDataChannel = "Y2";
             // The context Application.Run gives the program, to which the form posts decoded scans.
             System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             FormMain form = new FormMain();
@@ -145,6 +152,164 @@ namespace BriviNex.Tests
                 long first = long.Parse(scanNumber.Caption);
                 MessageBoxes.Pump(3000, () => long.Parse(scanNumber.Caption) > first);
                 Assert.True(long.Parse(scanNumber.Caption) > first);
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs the action once on the first open form of the type, from the message loop of the
+        /// modal dialog that the code under test shows.
+        /// </summary>
+        static void OnDialog<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += (sender, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                action(dialog);
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void RecordWritesTheScansIntoSplitFilesAndKeepsThemWhenTheDialogReturns()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string fileName = Path.Combine(folder, "run.csv");
+            Directory.CreateDirectory(folder);
+            using (StandIn device = new StandIn(Address))
+            using (FormMain form = Start())
+            {
+                bool returned = false;
+                OnDialog<Recording.FormRecord>(record =>
+                {
+                    ((OpenFileDialog)Field(record, "openFileDialog")).FileName = fileName;
+                    ((Control)Field(record, "labelFileName")).Tag = fileName;
+                    ((Control)Field(record, "textEditOverallVolume")).Text = "100";
+                    ((Control)Field(record, "textEditMaxFileSize")).Text = "20";
+                    record.ValidateChildren();
+                    OnDialog<Recording.RecordProgressBarForm>(progress =>
+                    {
+                        Button close = (Button)Field(progress, "buttonCancel");
+                        MessageBoxes.Pump(20000, () => close.Text == UIMessages.LabelClose);
+                        close.Focus();
+                        close.PerformClick();
+                    });
+                    ((Button)Field(record, "okButton")).PerformClick();
+                    returned = record.Visible;
+                    record.ValidateChildren();
+                    ((Button)Field(record, "cancelButton")).PerformClick();
+                });
+
+                Click(form, "barItemRecord");
+
+                Assert.True(returned);
+                string[] files = Directory.GetFiles(folder).OrderBy(name => name).ToArray();
+                Assert.True(files.Length > 2);
+                Assert.Equal(Recording.ScanDataWriter.GetMinorFileName(fileName, 0), files[0]);
+                Assert.All(files, file => Assert.InRange(new FileInfo(file).Length, 1, 20 * 1024));
+                form.Close();
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void StartRodsoftHandsTheDeviceOverOnY3UntilTheProgramEnds()
+        {
+            using (StandIn device = new StandIn("127.0.0.21", serialLines: true))
+            {
+                Properties.Settings.Default.Y3Port = device.Y3;
+                using (FormMain form = Start(device.Address, "Y3"))
+                {
+                    System.Diagnostics.Process rodsoft = (System.Diagnostics.Process)Field(form, "processRodSoft");
+
+                    Click(form, "barItemStartRodSoft");
+
+                    Assert.False(rodsoft.HasExited);
+                    Assert.False(form.Visible);
+                    Assert.Contains(device.Log, line => line.Contains("hand-over mode on"));
+                    Assert.DoesNotContain(device.Log, line => line.Contains("hand-over mode off"));
+                    rodsoft.Kill();
+                    MessageBoxes.Pump(10000, () => form.Visible && device.Log.Any(line => line.Contains("hand-over mode off")));
+                    Assert.True(form.Visible);
+                    Assert.Contains(device.Log, line => line.Contains("hand-over mode off"));
+                    form.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void ResetRestartsTheDeviceAndBringsTheCommunicationTabForward()
+        {
+            using (StandIn device = new StandIn(Address))
+            using (FormMain form = Start())
+            {
+                TabControl tabs = form.Controls.OfType<TabControl>().Single();
+                tabs.SelectedIndex = 2;
+                MessageBoxes.Pump(300);
+
+                ClickToolbox(form, "navBarItemReset");
+                MessageBoxes.Pump(2000, () => device.Log.Any(line => line.Contains("reset")));
+
+                Assert.Contains(device.Log, line => line.Contains("reset"));
+                Assert.Equal(0, tabs.SelectedIndex);
+                Assert.True(form.MdiChildren[0].Visible);
+                Assert.False(form.MdiChildren[2].Visible);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void DataSheetIsHandedToTheDocumentOpener()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string opened = Path.Combine(folder, "opened");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(folder, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            try
+            {
+                using (StandIn device = new StandIn(Address))
+                using (FormMain form = Start())
+                {
+                    // A local of the designer code, not a field: found by its caption.
+                    ClickCaption(form, new System.ComponentModel.ComponentResourceManager(typeof(FormMain)).GetString("barButtonDataSheet.Caption"));
+                    MessageBoxes.Pump(5000, () => File.Exists(opened) && new FileInfo(opened).Length > 0);
+
+                    Assert.Equal(Path.Combine(Application.StartupPath, "Help", "DataSheetGB.pdf"), File.ReadAllText(opened).Trim());
+                    form.Close();
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void CancellingTheConnectingDialogEndsInTheLoadErrorMessage()
+        {
+            using (MessageBoxes messageBoxes = new MessageBoxes())
+            using (FormMain form = Start("127.0.0.29"))
+            {
+                OnDialog<Ports.Ethernet.EthernetConnectingForm>(connecting =>
+                {
+                    MessageBoxes.Pump(1500);
+                    Assert.True(connecting.Visible);
+                    ((Button)connecting.CancelButton).PerformClick();
+                });
+
+                Click(form, "barButtonItemLoadFromRod4plus");
+                MessageBoxes.Pump(500);
+
+                Assert.Equal(new[] { UIMessages.MsgError }, messageBoxes.Captions);
                 form.Close();
             }
         }

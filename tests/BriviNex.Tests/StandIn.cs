@@ -35,6 +35,11 @@ namespace BriviNex.Tests
         public readonly string Y3;
         public readonly string Y4;
 
+        /// <summary>
+        /// What the stand-in printed: with --quiet, its start, resets and hand-over changes.
+        /// </summary>
+        public readonly ConcurrentQueue<string> Log = new ConcurrentQueue<string>();
+
         public StandIn(string address, string version = "01.03.05", bool serialLines = false)
         {
             Address = address;
@@ -51,7 +56,12 @@ namespace BriviNex.Tests
             Process device = address.StartsWith(TestHostNetwork)
                 ? Start("ip", "netns exec " + TestHostNamespace + " mono " + exe + arguments)
                 : Start("mono", exe + arguments);
-            device.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("Firmware")) ready.Set(); };
+            device.OutputDataReceived += (sender, e) =>
+            {
+                if (e.Data == null) return;
+                Log.Enqueue(e.Data);
+                if (e.Data.Contains("Firmware")) ready.Set();
+            };
             device.BeginOutputReadLine();
             if (!ready.WaitOne(15000))
             {
