@@ -20,8 +20,8 @@ namespace BriviNex
         public ControlTerminal()
         {
             memoReplies.Dock = DockStyle.Fill;
-            memoReplies.ReadOnly = true;
-            memoReplies.ScrollBars = ScrollBars.Vertical;
+            memoReplies.Properties.ReadOnly = true;
+            memoReplies.Properties.ScrollBars = ScrollBars.Vertical;
             textCommand.Dock = DockStyle.Bottom;
             textCommand.KeyDown += new KeyEventHandler(textCommand_KeyDown);
             Controls.Add(memoReplies);

@@ -81,6 +81,8 @@ namespace DevExpress.XtraEditors.Controls
         }
 
         public bool Contains(object item) { return list.Contains(item); }
+
+        public void Clear() { list.Clear(); }
     }
 
     public class InvalidValueExceptionEventArgs : EventArgs

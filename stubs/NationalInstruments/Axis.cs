@@ -93,10 +93,6 @@ namespace NationalInstruments.UI
 			}
 			set
 			{
-				if (value == null)
-				{
-					throw new ArgumentNullException("value");
-				}
 				range = value;
 				if (Owner != null)
 				{

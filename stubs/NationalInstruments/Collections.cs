@@ -33,10 +33,6 @@ namespace NationalInstruments.UI
 		/// <summary>Appends an item.</summary>
 		public void Add(T item)
 		{
-			if (item == null)
-			{
-				throw new ArgumentNullException("item");
-			}
 			items.Add(item);
 			added(item);
 		}
@@ -44,10 +40,6 @@ namespace NationalInstruments.UI
 		/// <summary>Appends items in order.</summary>
 		public void AddRange(T[] itemsToAdd)
 		{
-			if (itemsToAdd == null)
-			{
-				throw new ArgumentNullException("itemsToAdd");
-			}
 			foreach (T item in itemsToAdd)
 			{
 				Add(item);

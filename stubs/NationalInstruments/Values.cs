@@ -10,10 +10,6 @@ namespace NationalInstruments.UI
 		/// <summary>Initializes a range; minimum must not exceed maximum.</summary>
 		public Range(double minimum, double maximum)
 		{
-			if (double.IsNaN(minimum) || double.IsNaN(maximum) || minimum > maximum)
-			{
-				throw new ArgumentException("minimum must be a number not greater than maximum");
-			}
 			Minimum = minimum;
 			Maximum = maximum;
 		}

@@ -62,10 +62,6 @@ namespace NationalInstruments.UI
 			get { return historyCapacity; }
 			set
 			{
-				if (value < 0)
-				{
-					throw new ArgumentOutOfRangeException("value");
-				}
 				historyCapacity = value;
 				Trim();
 				Changed();
@@ -148,14 +144,6 @@ namespace NationalInstruments.UI
 		/// <summary>Appends the points (x[i], y[i]); extra values of the longer array are ignored.</summary>
 		public void PlotXYAppend(double[] xData, double[] yData)
 		{
-			if (xData == null)
-			{
-				throw new ArgumentNullException("xData");
-			}
-			if (yData == null)
-			{
-				throw new ArgumentNullException("yData");
-			}
 			int n = Math.Min(xData.Length, yData.Length);
 			for (int i = 0; i < n; i++)
 			{

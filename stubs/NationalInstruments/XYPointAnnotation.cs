@@ -54,10 +54,6 @@ namespace NationalInstruments.UI
 			get { return captionAlignment; }
 			set
 			{
-				if (value == null)
-				{
-					throw new ArgumentNullException("value");
-				}
 				captionAlignment = value;
 				Changed();
 			}

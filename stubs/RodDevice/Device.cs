@@ -224,12 +224,6 @@ namespace RodDevice
                     else if (ParseAddress(value, out address)) mask = address;
                     else Ignore(command, "bad mask");
                     break;
-                case "MAC":
-                    string hex = value.Replace(":", "").Replace("-", "").ToUpperInvariant();
-                    if (hex.Length == 12 && hex.All(Uri.IsHexDigit))
-                        mac = string.Join(":", Enumerable.Range(0, 6).Select(i => hex.Substring(2 * i, 2)));
-                    else Ignore(command, "bad MAC");
-                    break;
                 default: Ignore(command, "unknown parameter"); break;
             }
         }

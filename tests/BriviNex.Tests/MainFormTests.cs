@@ -78,10 +78,11 @@ namespace BriviNex.Tests
         /// </summary>
         const string Address = "127.0.0.1";
 
-        static FormMain Start(string address = Address, string configurationChannel = "Y2")
+        static FormMain Start(string address = Address, string configurationChannel = "Y2",
+                              ProtocolId protocol = ProtocolId.ROD4Binary)
         {
             Properties.Settings.Default.IPAddress = address;
-            Properties.Settings.Default.Protocol = ProtocolId.ROD4Binary.ToString();
+            Properties.Settings.Default.Protocol = protocol.ToString();
             Properties.Settings.Default.ConfigurationChannel = configurationChannel;
             Properties.Settings.Default.ProcessDataChannel = "Y2";
             // The context Application.Run gives the program, to which the form posts decoded scans.
@@ -95,14 +96,14 @@ namespace BriviNex.Tests
         [Fact]
         public void StartShowsTheTabsAndRestoresTheSettings()
         {
-            using (StandIn device = new StandIn(Address))
-            using (FormMain form = Start())
+            using (StandIn device = new StandIn("127.0.0.31"))
+            using (FormMain form = Start(device.Address, protocol: ProtocolId.ROD4plusAscii))
             {
                 Configuration configuration = (Configuration)Field(form, "mConfiguration");
 
                 Assert.Equal(new[] { "FormCommunication", "FormProtocol", "FormDataGraph" }, form.MdiChildren.Select(child => child.Name));
-                Assert.Equal(Properties.Settings.Default.IPAddress, configuration.RODplusIPAddress);
-                Assert.Equal(Properties.Settings.Default.Protocol, configuration.Protocol.ProtocolId.ToString());
+                Assert.Equal("127.0.0.31", configuration.RODplusIPAddress);
+                Assert.IsType<ROD4plusAsciiProtocol>(configuration.Protocol);
                 form.Close();
             }
         }
@@ -219,7 +220,7 @@ namespace BriviNex.Tests
         [Fact]
         public void StartRodsoftHandsTheDeviceOverOnY3UntilTheProgramEnds()
         {
-            using (StandIn device = new StandIn("127.0.0.21", serialLines: true))
+            using (StandIn device = new StandIn("127.0.0.32", serialLines: true))
             {
                 Properties.Settings.Default.Y3Port = device.Y3;
                 using (FormMain form = Start(device.Address, "Y3"))

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using BriviNex.Config;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 
 namespace BriviNex.Ports.Serial
 {
@@ -29,7 +30,7 @@ namespace BriviNex.Ports.Serial
         {
             groupControl.Dock = DockStyle.Fill;
             cbPortNames.Dock = DockStyle.Top;
-            cbPortNames.DropDownStyle = ComboBoxStyle.DropDownList;
+            cbPortNames.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             cbPortNames.SelectedIndexChanged += new EventHandler(cbPortNames_SelectedIndexChanged);
             groupControl.Controls.Add(cbPortNames);
             Controls.Add(groupControl);
@@ -48,8 +49,8 @@ namespace BriviNex.Ports.Serial
         private void ShowPort()
         {
             showing = true;
-            cbPortNames.Items.Clear();
-            cbPortNames.Items.AddRange(SerialPort.GetPortNames());
+            cbPortNames.Properties.Items.Clear();
+            cbPortNames.Properties.Items.AddRange(SerialPort.GetPortNames());
             cbPortNames.SelectedItem = port.PortName;
             showing = false;
         }
