@@ -676,7 +676,7 @@ namespace BriviNex
 		}
 
 		private void mConfiguration_ConfigurationChanged(
-			Configuration.ConfigurationProperty property, object newPropertyValue, object oldPropertyValue)
+			Configuration.ConfigurationProperty property, object oldPropertyValue, object newPropertyValue)
 		{
 			if (property == Configuration.ConfigurationProperty.Protocol ||
 				property == Configuration.ConfigurationProperty.ProcessDataChannel ||

@@ -61,7 +61,7 @@ namespace BriviNex.Config
     #region Delegates
     public delegate void ChannelOpenFailedEventHandler(bool isConfigurationChannel);
 
-    public delegate void ConfigurationChangedEventHandler(ConfigurationProperty property, object newPropertyValue, object oldPropertyValue);
+    public delegate void ConfigurationChangedEventHandler(ConfigurationProperty property, object oldPropertyValue, object newPropertyValue);
 
     public delegate bool ConnectingEventHandler(bool addressChange, bool initialDelay);
     #endregion Delegates
@@ -472,9 +472,11 @@ namespace BriviNex.Config
           {
             // The device is told to switch its output channel before the local port is rebuilt for
             // that channel. This keeps both sides on the same channel.
-            if(!ConfigurationPort.IsOpen)
+            // A device that cannot be reached keeps the old channel; listeners are shown it again.
+            if(!ConfigurationPort.IsOpen && !OpenConfigurationPort())
             {
-              OpenConfigurationPort();
+              FireConfigurationChangedEvent(ConfigurationProperty.ProcessDataChannel, oldValue, oldValue);
+              return;
             }
             ConfigurationPort.SetProcessDataChannel(value);
             processDataChannel = value;
@@ -626,80 +628,85 @@ namespace BriviNex.Config
     {
       isInitializing = true;
 
-      ClosePorts();
-
-      // Enum.Parse throws if the stored protocol name is not a ProtocolId member. An unknown
-      // member that does parse keeps the current protocol.
-      ProtocolId protocolId = (ProtocolId) Enum.Parse(typeof(ProtocolId),
-                                                      userSettings.Protocol);
-      switch (protocolId)
+      try
       {
-        case ProtocolId.ROD4Binary:
+        ClosePorts();
+
+        // Enum.Parse throws if the stored protocol name is not a ProtocolId member. An unknown
+        // member that does parse keeps the current protocol.
+        ProtocolId protocolId = (ProtocolId) Enum.Parse(typeof(ProtocolId),
+                                                        userSettings.Protocol);
+        switch (protocolId)
+        {
+          case ProtocolId.ROD4Binary:
           
-          Protocol = new ROD4.ROD4BinaryProtocol();
-          break;
+            Protocol = new ROD4.ROD4BinaryProtocol();
+            break;
 
-        case ProtocolId.ROD4plusAscii:
+          case ProtocolId.ROD4plusAscii:
 
-          Protocol = new ROD4plus.ROD4plusAsciiProtocol();          
-          break;
+            Protocol = new ROD4plus.ROD4plusAsciiProtocol();          
+            break;
 
-        case ProtocolId.ROD4plusBinary:
+          case ProtocolId.ROD4plusBinary:
 
-          throw new NotImplementedException("Unknown protocol: " + userSettings.Protocol);
+            throw new NotImplementedException("Unknown protocol: " + userSettings.Protocol);
 
-        default:
-          break;
-      }
-
-      Protocol.LoadUserSettings();
-
-      RODplusIPAddress = userSettings.IPAddress;
-
-      SubnetMask       = userSettings.SubnetMask;
-
-      Y4Baudrate       = userSettings.Y4Baudrate;
-
-      // CheckPortName falls back to the first available port. A null result means the machine has
-      // no serial ports at all, so a serial channel stored as Y3 or Y4 is replaced by Ethernet Y2.
-      string checkResult = CheckPortName(userSettings.Y3Port);
-
-      if(checkResult != null)
-      {
-        Y3PortName = checkResult;
-      }
-      else
-      {
-        if((YChannel) Enum.Parse(typeof(YChannel), userSettings.ConfigurationChannel) == YChannel.Y3)
-        {
-          userSettings.ConfigurationChannel = YChannel.Y2.ToString();
+          default:
+            break;
         }
-      }
 
-      checkResult = CheckPortName(userSettings.Y4Port);
-      if(checkResult != null)
-      {
-        Y4PortName = checkResult;
-      }
-      else
-      {
-        if((YChannel) Enum.Parse(typeof(YChannel), userSettings.ConfigurationChannel) == YChannel.Y4)
+        Protocol.LoadUserSettings();
+
+        RODplusIPAddress = userSettings.IPAddress;
+
+        SubnetMask       = userSettings.SubnetMask;
+
+        Y4Baudrate       = userSettings.Y4Baudrate;
+
+        // CheckPortName falls back to the first available port. A null result means the machine has
+        // no serial ports at all, so a serial channel stored as Y3 or Y4 is replaced by Ethernet Y2.
+        string checkResult = CheckPortName(userSettings.Y3Port);
+
+        if(checkResult != null)
         {
-          userSettings.ConfigurationChannel = YChannel.Y2.ToString();
+          Y3PortName = checkResult;
         }
-        if((YChannel) Enum.Parse(typeof(YChannel), userSettings.ProcessDataChannel) == YChannel.Y4)
+        else
         {
-          userSettings.ProcessDataChannel = YChannel.Y2.ToString();
+          if((YChannel) Enum.Parse(typeof(YChannel), userSettings.ConfigurationChannel) == YChannel.Y3)
+          {
+            userSettings.ConfigurationChannel = YChannel.Y2.ToString();
+          }
         }
+
+        checkResult = CheckPortName(userSettings.Y4Port);
+        if(checkResult != null)
+        {
+          Y4PortName = checkResult;
+        }
+        else
+        {
+          if((YChannel) Enum.Parse(typeof(YChannel), userSettings.ConfigurationChannel) == YChannel.Y4)
+          {
+            userSettings.ConfigurationChannel = YChannel.Y2.ToString();
+          }
+          if((YChannel) Enum.Parse(typeof(YChannel), userSettings.ProcessDataChannel) == YChannel.Y4)
+          {
+            userSettings.ProcessDataChannel = YChannel.Y2.ToString();
+          }
+        }
+
+        ConfigurationChannel = (YChannel) Enum.Parse(typeof(YChannel), 
+                                                     userSettings.ConfigurationChannel);
+
+        ProcessDataChannel   = (YChannel) Enum.Parse(typeof(YChannel), 
+                                                     userSettings.ProcessDataChannel);
       }
-
-      ConfigurationChannel = (YChannel) Enum.Parse(typeof(YChannel), 
-                                                   userSettings.ConfigurationChannel);
-
-      ProcessDataChannel   = (YChannel) Enum.Parse(typeof(YChannel), 
-                                                   userSettings.ProcessDataChannel);
-
-      isInitializing = false;
+      finally
+      {
+        isInitializing = false;
+      }
     }
 
     /// <summary>
@@ -729,186 +736,196 @@ namespace BriviNex.Config
     {
       isInitializing = true;
 
-      ClosePorts();
-
-      XmlDocument xmlDocument = new XmlDocument();
-
-      xmlDocument.Load(filename);
-      mFilename = filename;
-
-      if(xmlDocument.DocumentElement.Name == ROOT_ELEMENT)
+      try
       {
-        XmlNode rodplusNode = xmlDocument.GetElementsByTagName(ROOT_ELEMENT)[0];
+        ClosePorts();
 
-        mVersion = new Version(rodplusNode.Attributes[VERSION_ATTRIBUTE].Value);
+        XmlDocument xmlDocument = new XmlDocument();
 
-        #region Load protocol node.
-        XmlNodeList nodeList = xmlDocument.GetElementsByTagName(PROTOCOL_ELEMENT);
+        xmlDocument.Load(filename);
+        mFilename = filename;
 
-        if(nodeList.Count > 0)
+        if(xmlDocument.DocumentElement.Name == ROOT_ELEMENT)
         {
-          XmlNode protocolNode = nodeList.Item(0);
+          XmlNode rodplusNode = xmlDocument.GetElementsByTagName(ROOT_ELEMENT)[0];
 
-          // The protocol field is assigned directly, not through the property, so no change event
-          // is raised while loading.
-          mProtocol = ProtocolBase.Create(protocolNode.Attributes["Type"].Value);
+          mVersion = new Version(rodplusNode.Attributes[VERSION_ATTRIBUTE].Value);
 
-          mProtocol.Load(protocolNode);
-        }
-        #endregion Load protocol node.
+          #region Load protocol node.
+          XmlNodeList nodeList = xmlDocument.GetElementsByTagName(PROTOCOL_ELEMENT);
 
-        nodeList = xmlDocument.GetElementsByTagName("ProcessDataPort");
-
-        if(nodeList.Count > 0)
-        {
-          XmlNode processDataPortNode = nodeList.Item(0);
-
-          // A ProcessDataPort element without a Type attribute is treated as Ethernet.
-          string ProcessDataPortType = "Ethernet";
-          if(processDataPortNode.Attributes["Type"] != null)
+          if(nodeList.Count > 0)
           {
-            ProcessDataPortType = processDataPortNode.Attributes["Type"].Value;
+            XmlNode protocolNode = nodeList.Item(0);
+
+            // The protocol field is assigned directly, not through the property, so no change event
+            // is raised while loading.
+            mProtocol = ProtocolBase.Create(protocolNode.Attributes["Type"].Value);
+
+            mProtocol.Load(protocolNode);
           }
+          #endregion Load protocol node.
+
+          nodeList = xmlDocument.GetElementsByTagName("ProcessDataPort");
+
+          if(nodeList.Count > 0)
+          {
+            XmlNode processDataPortNode = nodeList.Item(0);
+
+            // A ProcessDataPort element without a Type attribute is treated as Ethernet.
+            string ProcessDataPortType = "Ethernet";
+            if(processDataPortNode.Attributes["Type"] != null)
+            {
+              ProcessDataPortType = processDataPortNode.Attributes["Type"].Value;
+            }
           
-          // The existing process data port is dropped so that the ProcessDataChannel setter, in
-          // initialization mode, creates a new port matching the file.
-          if (mProcessDataPort != null)
-          {
-            mProcessDataPort.DataTransmitted -= new PortBase.DataTransmittedEventHandler(FireDataTransmittedEvent);
-          }
-
-          mProcessDataPort = null;
-
-          if (ProcessDataPortType.Equals("Ethernet"))
-          {
-            if(processDataPortNode.Attributes["IPAddress"] != null)
+            // The existing process data port is dropped so that the ProcessDataChannel setter, in
+            // initialization mode, creates a new port matching the file.
+            if (mProcessDataPort != null)
             {
-              RODplusIPAddress = processDataPortNode.Attributes["IPAddress"].Value;
+              mProcessDataPort.DataTransmitted -= new PortBase.DataTransmittedEventHandler(FireDataTransmittedEvent);
             }
-            if(processDataPortNode.Attributes["SubnetMask"] != null)
+
+            mProcessDataPort = null;
+
+            if (ProcessDataPortType.Equals("Ethernet"))
             {
-              SubnetMask = processDataPortNode.Attributes["SubnetMask"].Value;                  
+              if(processDataPortNode.Attributes["IPAddress"] != null)
+              {
+                RODplusIPAddress = processDataPortNode.Attributes["IPAddress"].Value;
+              }
+              if(processDataPortNode.Attributes["SubnetMask"] != null)
+              {
+                SubnetMask = processDataPortNode.Attributes["SubnetMask"].Value;                  
+              }
+              ProcessDataChannel = YChannel.Y2;
             }
-            ProcessDataChannel = YChannel.Y2;
-          }
-          else
-          {
-            if (processDataPortNode.Attributes["Baudrate"] != null)
+            else
             {
-              Y4Baudrate = Int32.Parse(processDataPortNode.Attributes["Baudrate"].Value);
+              if (processDataPortNode.Attributes["Baudrate"] != null)
+              {
+                Y4Baudrate = Int32.Parse(processDataPortNode.Attributes["Baudrate"].Value);
                   
-            }
-            if (processDataPortNode.Attributes["ComPort"] != null)
-            {
-              string newPortName = CheckPortName(processDataPortNode.Attributes["ComPort"].Value);
-
-              // If the serial port from the file cannot be resolved, the process data falls back
-              // to Ethernet Y2 using any address stored in the same element.
-              if(newPortName != null)
-              {
-                Y4PortName = newPortName;
-                ProcessDataChannel = YChannel.Y4;
               }
-              else
+              if (processDataPortNode.Attributes["ComPort"] != null)
               {
-                if(processDataPortNode.Attributes["IPAddress"] != null)
+                string newPortName = CheckPortName(processDataPortNode.Attributes["ComPort"].Value);
+
+                // If the serial port from the file cannot be resolved, the process data falls back
+                // to Ethernet Y2 using any address stored in the same element.
+                if(newPortName != null)
                 {
-                  RODplusIPAddress = processDataPortNode.Attributes["IPAddress"].Value;
+                  Y4PortName = newPortName;
+                  ProcessDataChannel = YChannel.Y4;
                 }
-                if(processDataPortNode.Attributes["SubnetMask"] != null)
+                else
                 {
-                  SubnetMask = processDataPortNode.Attributes["SubnetMask"].Value;                  
+                  if(processDataPortNode.Attributes["IPAddress"] != null)
+                  {
+                    RODplusIPAddress = processDataPortNode.Attributes["IPAddress"].Value;
+                  }
+                  if(processDataPortNode.Attributes["SubnetMask"] != null)
+                  {
+                    SubnetMask = processDataPortNode.Attributes["SubnetMask"].Value;                  
+                  }
+                  ProcessDataChannel = YChannel.Y2;
                 }
-                ProcessDataChannel = YChannel.Y2;
               }
             }
           }
-        }
 
-        nodeList = xmlDocument.GetElementsByTagName("ConfigurationPort");  
+          nodeList = xmlDocument.GetElementsByTagName("ConfigurationPort");  
             
-        if(nodeList.Count > 0)
-        {
-          // Clearing the port makes the ConfigurationChannel setter, in initialization mode,
-          // create a port for the channel read from the file. The Channel attribute is required
-          // and must parse as a YChannel.
-          mConfigurationPort = null;
-
-          XmlNode configurationPortNode = nodeList[0];
-
-          string cfgPortInterfaceType = configurationPortNode.Attributes["Channel"].Value;
-
-          YChannel cfgIFTypeYChannel = (YChannel) Enum.Parse(typeof(YChannel), cfgPortInterfaceType);
-
-          if(cfgIFTypeYChannel == YChannel.Y2)
+          if(nodeList.Count > 0)
           {
-            if (configurationPortNode.Attributes["IPAddress"] != null)
+            // Clearing the port makes the ConfigurationChannel setter, in initialization mode,
+            // create a port for the channel read from the file. The Channel attribute is required
+            // and must parse as a YChannel.
+            if(mConfigurationPort != null)
             {
-              RODplusIPAddress = configurationPortNode.Attributes["IPAddress"].Value;
+              mConfigurationPort.DataTransmitted -= new PortBase.DataTransmittedEventHandler(FireDataTransmittedEvent);
             }
-            if (configurationPortNode.Attributes["SubnetMask"] != null)
-            {
-              SubnetMask = configurationPortNode.Attributes["SubnetMask"].Value;
-            }
-            ConfigurationChannel = YChannel.Y2;
-          }
-          else if(cfgIFTypeYChannel == YChannel.Y3)
-          {
-            if (configurationPortNode.Attributes["ComPort"] != null)
-            {
-              string newPortName = CheckPortName(configurationPortNode.Attributes["ComPort"].Value);
+            mConfigurationPort = null;
 
-              if(newPortName != null)
-              {
-                Y3PortName = newPortName;
-                ConfigurationChannel = YChannel.Y3;
-              }
-              else
-              {
-                if(configurationPortNode.Attributes["IPAddress"] != null)
-                {
-                  RODplusIPAddress = configurationPortNode.Attributes["IPAddress"].Value;
-                }
-                if(configurationPortNode.Attributes["SubnetMask"] != null)
-                {
-                  SubnetMask = configurationPortNode.Attributes["SubnetMask"].Value;
-                }
-                ConfigurationChannel = YChannel.Y2;
-              }
-            }
-          }
-          else if(cfgIFTypeYChannel == YChannel.Y4)
-          {
-            if (configurationPortNode.Attributes["Baudrate"] != null)
-            {
-              Y4Baudrate = Int32.Parse(configurationPortNode.Attributes["Baudrate"].Value);                  
-            }
-            if (configurationPortNode.Attributes["ComPort"] != null)
-            {
-              string newPortName = CheckPortName(configurationPortNode.Attributes["ComPort"].Value);
+            XmlNode configurationPortNode = nodeList[0];
 
-              if(newPortName != null)
+            string cfgPortInterfaceType = configurationPortNode.Attributes["Channel"].Value;
+
+            YChannel cfgIFTypeYChannel = (YChannel) Enum.Parse(typeof(YChannel), cfgPortInterfaceType);
+
+            if(cfgIFTypeYChannel == YChannel.Y2)
+            {
+              if (configurationPortNode.Attributes["IPAddress"] != null)
               {
-                Y4PortName = newPortName;
-                ConfigurationChannel = YChannel.Y4;
+                RODplusIPAddress = configurationPortNode.Attributes["IPAddress"].Value;
               }
-              else
+              if (configurationPortNode.Attributes["SubnetMask"] != null)
               {
-                if(configurationPortNode.Attributes["IPAddress"] != null)
+                SubnetMask = configurationPortNode.Attributes["SubnetMask"].Value;
+              }
+              ConfigurationChannel = YChannel.Y2;
+            }
+            else if(cfgIFTypeYChannel == YChannel.Y3)
+            {
+              if (configurationPortNode.Attributes["ComPort"] != null)
+              {
+                string newPortName = CheckPortName(configurationPortNode.Attributes["ComPort"].Value);
+
+                if(newPortName != null)
                 {
-                  RODplusIPAddress = configurationPortNode.Attributes["IPAddress"].Value;
+                  Y3PortName = newPortName;
+                  ConfigurationChannel = YChannel.Y3;
                 }
-                if(configurationPortNode.Attributes["SubnetMask"] != null)
+                else
                 {
-                  SubnetMask = configurationPortNode.Attributes["SubnetMask"].Value;
+                  if(configurationPortNode.Attributes["IPAddress"] != null)
+                  {
+                    RODplusIPAddress = configurationPortNode.Attributes["IPAddress"].Value;
+                  }
+                  if(configurationPortNode.Attributes["SubnetMask"] != null)
+                  {
+                    SubnetMask = configurationPortNode.Attributes["SubnetMask"].Value;
+                  }
+                  ConfigurationChannel = YChannel.Y2;
                 }
-                ConfigurationChannel = YChannel.Y2;
+              }
+            }
+            else if(cfgIFTypeYChannel == YChannel.Y4)
+            {
+              if (configurationPortNode.Attributes["Baudrate"] != null)
+              {
+                Y4Baudrate = Int32.Parse(configurationPortNode.Attributes["Baudrate"].Value);                  
+              }
+              if (configurationPortNode.Attributes["ComPort"] != null)
+              {
+                string newPortName = CheckPortName(configurationPortNode.Attributes["ComPort"].Value);
+
+                if(newPortName != null)
+                {
+                  Y4PortName = newPortName;
+                  ConfigurationChannel = YChannel.Y4;
+                }
+                else
+                {
+                  if(configurationPortNode.Attributes["IPAddress"] != null)
+                  {
+                    RODplusIPAddress = configurationPortNode.Attributes["IPAddress"].Value;
+                  }
+                  if(configurationPortNode.Attributes["SubnetMask"] != null)
+                  {
+                    SubnetMask = configurationPortNode.Attributes["SubnetMask"].Value;
+                  }
+                  ConfigurationChannel = YChannel.Y2;
+                }
               }
             }
           }
         }
       }
-      isInitializing = false;
+      finally
+      {
+        isInitializing = false;
+      }
     }
 
     public void Save(String fileName)
@@ -1261,14 +1278,15 @@ namespace BriviNex.Config
     }
 
     /// <summary>
-    /// Same as the parameterless overload, but also raises ChannelOpenFailed(false) when the port
-    /// stays closed. The flag is not used.
+    /// Same as the parameterless overload, but also raises ChannelOpenFailed(false) when the
+    /// Connecting handler leaves the port closed; the direct open has raised it already. The flag
+    /// is not used.
     /// </summary>
     public bool OpenProcessDataPort(bool forceConnectionCheck)
     {
       OpenProcessDataPort();
 
-      if(!ProcessDataPort.IsOpen)
+      if(!ProcessDataPort.IsOpen && ProcessDataChannel == YChannel.Y2 && Connecting != null)
       {
         FireChannelOpenFailedEvent(false);
       }
@@ -1382,7 +1400,7 @@ namespace BriviNex.Config
       
       // The Ethernet branch sends the subnet mask and IP address only when they differ from what
       // the device reports. This avoids an unneeded restart of the device.
-      switch (ProcessDataPort.PortType)
+      switch (ProcessDataPort?.PortType)
       {
         case PortType.Ethernet:
           ConfigurationPort.SetProcessDataChannel(YChannel.Y2);

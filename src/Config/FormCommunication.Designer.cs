@@ -174,7 +174,7 @@ namespace BriviNex.Config
             // serialControlY3
             // 
             resources.ApplyResources(this.serialControlY3, "serialControlY3");
-            this.serialControlY3.IsY3 = false;
+            this.serialControlY3.IsY3 = true;
             this.serialControlY3.Name = "serialControlY3";
             // 
             // groupControlPC

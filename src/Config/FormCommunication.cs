@@ -169,8 +169,7 @@ namespace BriviNex.Config
                     serialControlY4.Initialize((ISerialPort)(object)this.configuration.ProcessDataPort, false);
                     break;
             }
-            // The designer sets this to false. It is set again on every update, after the
-            // Initialize calls.
+            // Y3 keeps its fixed rate: the control stays marked as Y3 after the Initialize calls.
             serialControlY3.IsY3 = true;
         }
 

@@ -107,7 +107,7 @@ namespace BriviNex.Protocols
             ShowProtocol();
         }
 
-        private void configuration_ConfigurationChanged(Configuration.ConfigurationProperty property, object newValue, object oldValue)
+        private void configuration_ConfigurationChanged(Configuration.ConfigurationProperty property, object oldValue, object newValue)
         {
             if (!showing && (property == Configuration.ConfigurationProperty.Protocol ||
                              property == Configuration.ConfigurationProperty.CoordinateType ||

@@ -76,6 +76,8 @@ namespace BriviNex.Tests
 
             Assert.IsType<ROD4plusAsciiProtocol>(opened.Protocol);
             Assert.Equal(string.Empty, configuration.FileName);
+            Assert.ThrowsAny<Exception>(() => configuration.Load(other));
+            Assert.False(configuration.IsInitializing);
         }
 
         [Fact]

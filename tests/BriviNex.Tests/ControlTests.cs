@@ -132,6 +132,20 @@ namespace BriviNex.Tests
                 Assert.Equal(YChannel.Y2, configuration.ProcessDataChannel);
                 Assert.IsType<EthernetProcessDataPort>(configuration.ProcessDataPort);
                 Assert.Equal(YChannel.Y2, configuration.ConfigurationPort.GetChannel());
+
+                // Where nothing answers, the channel and the choice shown stay as they were.
+                Configuration unreachable = new Configuration();
+                unreachable.IsInitializing = true;
+                unreachable.RODplusIPAddress = "127.0.0.26";
+                unreachable.Y4PortName = device.Y4;
+                unreachable.Y4Baudrate = 115200;
+                unreachable.ConfigurationChannel = YChannel.Y2;
+                unreachable.ProcessDataChannel = YChannel.Y4;
+                unreachable.IsInitializing = false;
+                form.Initialize(unreachable);
+                processData.Controls.OfType<RadioButton>().Single(button => button.Text == UIMessages.LabelEthernet).PerformClick();
+                Assert.Equal(YChannel.Y4, unreachable.ProcessDataChannel);
+                Assert.Equal(YChannel.Y4, processData.EditValue);
                 form.Close();
             }
         }
