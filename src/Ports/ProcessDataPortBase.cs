@@ -217,6 +217,8 @@ namespace BriviNex.Ports
         public void WaitForOutputStopAck()
         {
             byte[] buffer = new byte[BufferSize];
+            // The bytes of every read are kept, so an ACK split across two reads is still found.
+            ByteCollection col = new ByteCollection();
             // Gives up after 5 seconds without reporting whether the ACK arrived, so callers
             // cannot tell success from timeout.
             DateTime tooLate = DateTime.Now.AddMilliseconds(5000);
@@ -226,10 +228,7 @@ namespace BriviNex.Ports
                 int numRead = Read(buffer, buffer.Length);
                 if (numRead > 0)
                 {
-                    ByteCollection col = new ByteCollection();
-                    // The whole buffer is converted, so bytes left over from an earlier read can
-                    // still match the ACK text.
-                    col.AddRange(buffer);
+                    col.Append(buffer, numRead);
                     string res = col.Convert();
                     if (res.Contains(STOP_MEASURE_ROD_BINARY_PROTOCOL_ACK))
                     {
@@ -283,9 +282,9 @@ namespace BriviNex.Ports
                 mThread.SetApartmentState(ApartmentState.STA);
                 mThread.Start();
             }
-            // Waits until the thread has set mKeepAlive or gone to sleep, so the method does not
-            // return before the reader loop has begun.
-            while(!mKeepAlive && ((mThread.ThreadState & System.Threading.ThreadState.WaitSleepJoin) == 0))
+            // Waits until the thread has set mKeepAlive, gone to sleep or ended, so the method does
+            // not return before the reader loop has begun.
+            while(!mKeepAlive && ((mThread.ThreadState & (System.Threading.ThreadState.WaitSleepJoin | System.Threading.ThreadState.Stopped)) == 0))
             {
                 Thread.Sleep(1);
             }

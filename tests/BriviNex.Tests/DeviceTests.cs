@@ -1,5 +1,8 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 
 using BriviNex.Config;
@@ -41,6 +44,43 @@ namespace BriviNex.Tests
                 Assert.Equal("1.2.7", configuration.DeviceVersion);
                 Assert.Equal("00:11:22:33:44:55", configuration.MACAddress);
             }
+        }
+
+        [Fact]
+        public void ReplyArrivingInTwoSegmentsIsRead()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Parse("127.0.0.18"), 9008);
+            listener.Start();
+            Thread device = new Thread(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    string received = string.Empty;
+                    while (!received.Contains("\u0002V\u0003"))
+                    {
+                        received += (char)stream.ReadByte();
+                    }
+                    stream.Write(Encoding.ASCII.GetBytes("\u0002V 01.0"), 0, 7);
+                    Thread.Sleep(300);
+                    stream.Write(Encoding.ASCII.GetBytes("3.05\u0003"), 0, 5);
+                    Thread.Sleep(300);
+                }
+            });
+            device.Start();
+            Configuration configuration = new Configuration();
+            configuration.IsInitializing = true;
+            configuration.RODplusIPAddress = "127.0.0.18";
+            configuration.ConfigurationChannel = YChannel.Y2;
+            configuration.IsInitializing = false;
+
+            Assert.True(configuration.ConfigurationPort.Open());
+            configuration.ConfigurationPort.GetVersion();
+
+            Assert.Equal("1.3.5", configuration.DeviceVersion);
+            device.Join();
+            listener.Stop();
+            configuration.ClosePorts();
         }
 
         [Fact]

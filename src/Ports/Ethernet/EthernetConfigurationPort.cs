@@ -252,6 +252,8 @@ namespace BriviNex.Ports.Ethernet
                 }
                 throw new TimeoutException();
             }
+            // A reader that ended on a closed or broken stream got no reply either.
+            if (worker.ReadMessage == null) throw new TimeoutException();
             return worker.ReadMessage;
         }
 
@@ -309,34 +311,41 @@ namespace BriviNex.Ports.Ethernet
                             readByte = stream.ReadByte();
                             if (readByte == -1) break;
                         }
-                        // With no data, readByte stays -1 and the loop polls again. It also stays
-                        // -1 when data ran out before START_OF_TEXT.
-                        if (readByte == -1) continue; //start of text character not read so far
+                        // With no data, or data that ran out before START_OF_TEXT, the loop polls
+                        // again.
+                        if (readByte != START_OF_TEXT) continue; //start of text character not read so far
                     }
                     catch (System.IO.IOException exc)
                     {
                         if (EthernetConfigurationPort.traceSwitch.TraceError)
                         {
                             Trace.WriteLine(exc);
-                            // The break only happens when error tracing is on; otherwise the loop
-                            // goes on after the IOException.
-                            break;
                         }
+                        // A broken stream ends the reading; the caller gets no reply.
+                        break;
                     }
-                    // start of text has been read now read until end of text
+                    // start of text has been read now read until end of text, waiting for the rest
+                    // of a frame that arrives in more than one segment
                     readByte = -1;
-                    while (stream.DataAvailable && readByte != END_OF_TEXT)
+                    while (readByte != END_OF_TEXT && KeepRunning)
                     {
+                        if (!stream.DataAvailable)
+                        {
+                            System.Threading.Thread.Sleep(0);
+                            continue;
+                        }
                         readByte = stream.ReadByte();
                         if (readByte == -1)
                         {
                             break;
                         }
-                        if (readByte != END_OF_TEXT)
+                        // A start of text inside a frame (a stray one in binary scan data) begins
+                        // the frame anew.
+                        if (readByte == START_OF_TEXT)
+                            byteList.Clear();
+                        else if (readByte != END_OF_TEXT)
                             byteList.Add((byte)readByte);
                     }
-                    // A frame cut short because no data is available yet is parsed as it is, and
-                    // its bytes are cleared, so its end is lost.
                     string message = byteList.Convert();
                     byteList.Clear();
                     if (message.StartsWith(searchPattern))

@@ -48,6 +48,11 @@ namespace BriviNex.Ports.Ethernet
 				{
 					components.Dispose();
 				}
+				if(configuration != null)
+				{
+					configuration.ConfigurationChanged -=
+						new Configuration.ConfigurationChangedEventHandler(configuration_ConfigurationChanged);
+				}
 			}
 			base.Dispose( disposing );
 		}
@@ -407,6 +412,7 @@ namespace BriviNex.Ports.Ethernet
 			TCPTestForm tcpTestForm = new TCPTestForm();
 			tcpTestForm.Initialize(IPAddress);
 			tcpTestForm.ShowDialog(ParentForm);
+			tcpTestForm.Dispose();
 
 			configuration.ClosePorts();
 			

@@ -118,8 +118,11 @@ namespace BriviNex.Ports.Ethernet
 
         private bool CheckReachability()
         {
-            Ping pingService = new Ping();
-            PingReply pingReply = pingService.Send(address);
+            PingReply pingReply;
+            using (Ping pingService = new Ping())
+            {
+                pingReply = pingService.Send(address);
+            }
             if (pingReply.Status != IPStatus.Success)
             {
                 string message = UIMessages.MsgPingError;

@@ -170,7 +170,7 @@ namespace BriviNex.Ports.Ethernet
                     if (ex is System.IO.IOException)
                     {
                         SocketException sex = ex.InnerException as SocketException;
-                        if (sex.ErrorCode == (int)SocketError.TimedOut)
+                        if (sex != null && sex.ErrorCode == (int)SocketError.TimedOut)
                         {
                             numRead = 0;
                         }

@@ -176,7 +176,9 @@ namespace BriviNex.Ports.Serial
                         {
                             Trace.WriteLine(this + ": Error on opening port. " + ex.Message);
                         }
-                        // Open failures are traced and reported as false; they are not thrown.
+                        // Open failures are traced and reported as false; they are not thrown. A
+                        // port opened before the failure is closed again.
+                        mSerialPort.Close();
                         return false;
                     }
                 }

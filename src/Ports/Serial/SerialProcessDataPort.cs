@@ -130,8 +130,8 @@ namespace BriviNex.Ports.Serial
 		
 		#region Implementation of IClientStream
 		/// <summary>
-		/// Frames the message as STX (0x02) + message + ETX (0x03). A failed write is only traced.
-		/// The transmitted event still fires while the port is open.
+		/// Frames the message as STX (0x02) + message + ETX (0x03). A failed write is only traced
+		/// and raises no transmitted event.
 		/// </summary>
 		override public void Write(string message)
 		{
@@ -154,6 +154,7 @@ namespace BriviNex.Ports.Serial
 					catch (Exception e)
 					{
 						Trace.WriteLine(this.Interface + ": Writing " + messageBlock + ": " + e.Message);
+						return;
 					}
 
 					if (traceSwitch.TraceVerbose)
