@@ -36,16 +36,18 @@ namespace BriviNex.Tests
             return (ScanSegment)scan.ScanSegments[index];
         }
 
+        // Scan 300, resolution 1, rays 265..267 (1-based), distances 1000, 0, 1000. The 0 gives
+        // 00 00, which the device follows by a fill byte FF.
+        static readonly byte[] BinaryFrame = { 0x00, 0x00, 0x23, 0x01,
+            0x00, 0x01, 0x00, 0x01, 0x01, 0x01, 0x2C, 0x01,
+            0x01, 0x01, 0x09, 0x01, 0x0B,
+            0x03, 0xE8, 0x00, 0x00, 0xFF, 0x03, 0xE8, 0x55,
+            0x00, 0x00, 0x00 };
+
         [Fact]
         public void BinaryFrameDecodesDistancesOntoTheirRays()
         {
-            // Scan 300, resolution 1, rays 265..267 (1-based), distances 1000, 0, 1000. The 0
-            // gives 00 00, which the device follows by a fill byte FF.
-            ByteCollection raw = Bytes(0x00, 0x00, 0x23, 0x01,
-                0x00, 0x01, 0x00, 0x01, 0x01, 0x01, 0x2C, 0x01,
-                0x01, 0x01, 0x09, 0x01, 0x0B,
-                0x03, 0xE8, 0x00, 0x00, 0xFF, 0x03, 0xE8, 0x55,
-                0x00, 0x00, 0x00);
+            ByteCollection raw = Bytes(BinaryFrame);
             ROD4BinaryProtocol protocol = new ROD4BinaryProtocol();
 
             protocol.Decode(raw);
@@ -56,6 +58,21 @@ namespace BriviNex.Tests
             double angle = (90 + 2 * 190.0 / 528) * Math.PI / 180;
             Assert.Equal(new[] { 0.0, 0.0, 1000 * Math.Cos(angle) }, segment.XValues, new Near());
             Assert.Equal(new[] { 1000.0, 0.0, 1000 * Math.Sin(angle) }, segment.YValues, new Near());
+            Assert.Equal(0, raw.Count);
+        }
+
+        [Theory]
+        [InlineData(new byte[] { 0x12, 0x00, 0x00, 0xFF, 0x34 })]
+        [InlineData(new byte[] { 0x12, 0x00, 0x00, 0xFF, 0x34, 0x00, 0x00, 0x00 })]
+        public void BinaryFrameAfterTheRestOfAnotherIsDecoded(byte[] rest)
+        {
+            ByteCollection raw = Bytes(rest);
+            raw.AddRange(BinaryFrame);
+            ROD4BinaryProtocol protocol = new ROD4BinaryProtocol();
+
+            protocol.Decode(raw);
+
+            Assert.Equal(300, ((RODMessageScanData)protocol.CurrentMessage).ScanData.Number);
             Assert.Equal(0, raw.Count);
         }
 

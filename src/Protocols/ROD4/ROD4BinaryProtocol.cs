@@ -100,16 +100,17 @@ namespace BriviNex.Protocols.ROD4
 
             // es kann auch 2 Zeiger auf den Header geben. 
             // Deshalb müssen wir den ersten ignorieren, wenn es sich nicht um einen echten Header handelt.
-            if ((headPos > -1) && (rawData.Count > (headPos + Header.Length)))
+            while ((HeaderPosition == -1) && (headPos > -1) && (rawData.Count > (headPos + Header.Length)))
             {
-                // A zero pair followed by 0x00 or 0xFF is filler, not a frame start;
-                // HeaderPosition stays -1 so the caller treats the buffer as headerless.
+                // A zero pair followed by 0x00 or 0xFF is filler, not a frame start; the search
+                // goes on behind it.
                 switch (rawData[headPos + Header.Length])
                 {
                     // Only the byte right after the header is tested; if that byte has not arrived
                     // yet, the outer condition fails and -1 is returned until more data comes in.
                     case 0x00:
                     case 0xFF:
+                        headPos = rawData.IndexOf(headPos + 1, Header);
                         break;
                     default:
                         HeaderPosition = headPos;
@@ -129,9 +130,9 @@ namespace BriviNex.Protocols.ROD4
         {
             FooterPosition = -1;
 
-            // Searches from index 0, not from the header, so a footer lying before the header is
-            // also returned; the range length in Decode then becomes negative.
-            FooterPosition = rawData.IndexOf(0, Footer);
+            // Searches from the header, or from index 0 without one, so the footer of an earlier
+            // frame lying before the header is passed over.
+            FooterPosition = rawData.IndexOf(Math.Max(HeaderPosition, 0), Footer);
 
             return FooterPosition;
         }

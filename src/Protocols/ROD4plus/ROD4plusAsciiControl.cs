@@ -68,6 +68,9 @@ namespace BriviNex.Protocols.ROD4plus
 		{
 			get
 			{
+				// A fresh group has no item chosen yet, so no coordinate type.
+				if (this.radioGroupCoordinateType.EditValue == null)
+					return CoordinateType.None;
 				return (CoordinateType)this.radioGroupCoordinateType.EditValue;
 			}
 			set
