@@ -43,6 +43,9 @@ namespace BriviNex.Recording {
         private RecordProgressBarForm progressBarForm;
         private Configuration configuration;
         private string defaultFileNameValue;
+        // The entries in bytes, read on the thread of the editors for the recording worker.
+        private long overallVolume;
+        private long maxFileSize;
 
         #endregion //Fields
 
@@ -262,8 +265,8 @@ namespace BriviNex.Recording {
 
         bool ValidateOverallVolume() {
             long val = 0;
-            // Non-numeric text and 0 fail.
-            if (!long.TryParse(textEditOverallVolume.Text, out val) || val == 0)
+            // Non-numeric text, 0 and negative numbers fail.
+            if (!long.TryParse(textEditOverallVolume.Text, out val) || val <= 0)
             {
                 return false;
             }
@@ -273,7 +276,7 @@ namespace BriviNex.Recording {
 
         bool ValidateMaxFileSize() {
             long val = 0;
-            if (!long.TryParse(textEditMaxFileSize.Text, out val) || val == 0) {
+            if (!long.TryParse(textEditMaxFileSize.Text, out val) || val <= 0) {
                 return false;
             }
 
@@ -380,6 +383,11 @@ namespace BriviNex.Recording {
 
                 Hide();
 
+                // Both entries are taken as multiples of 1024 bytes, so an entry of 500 becomes
+                // 512000 bytes.
+                overallVolume = long.Parse(textEditOverallVolume.Text) * 1024;
+                maxFileSize = long.Parse(textEditMaxFileSize.Text) * 1024;
+
                 // RunWorkerAsync throws while the worker is still busy.
                 if (!bgWorkerRecord.IsBusy) {
                     bgWorkerRecord.RunWorkerAsync(configuration.ProcessDataPort);
@@ -435,55 +443,54 @@ namespace BriviNex.Recording {
             BriviNex.Ports.ProcessDataPortBase portBase = e.Argument as BriviNex.Ports.ProcessDataPortBase;
             BriviNex.Messages.RODMessage lastMessage = null;
 
-            // Both entries are taken as multiples of 1024 bytes, so an entry of 500 becomes 512000
-            // bytes.
-            long overallVolume = long.Parse(textEditOverallVolume.Text) * 1024;
-            long maxFileSize = long.Parse(textEditMaxFileSize.Text) * 1024;
-
             ScanDataWriter writer = new ScanDataWriter(configuration.Protocol, openFileDialog.FileName, maxFileSize, overallVolume);
 
             long totalWritten = 0;
             long maxScanSize = 0;
-            while (!e.Cancel && !bgWorkerRecord.CancellationPending) {
-                // The 40 ms timeout makes sure cancellation is checked even when no data arrives.
-                if (BriviNex.Ports.ProcessDataPortBase.MessageDecoded.WaitOne(40, false)) {
-                    // Cancellation may have been requested during the wait.
-                    if (e.Cancel || bgWorkerRecord.CancellationPending) {
-                        break;
-                    }
-                    BriviNex.Messages.RODMessage message = portBase.ReadMessage;
-                    // Only scan data is written, and a message already written is skipped if the
-                    // decode signal fires again before a new message arrives.
-                    if (message is BriviNex.Messages.RODMessageScanData && lastMessage != message) {
-                        BriviNex.Messages.RODMessageScanData msgScanData = message as BriviNex.Messages.RODMessageScanData;
-                        // The writer gets the largest scan size seen so far, which is 0 for the
-                        // first scan.
-                        long written = writer.Write(msgScanData.ScanData, maxScanSize);
-                        totalWritten += written;
-
-                        if (written > maxScanSize) {
-                            maxScanSize = written;
-                        }
-
-                        lastMessage = msgScanData;
-                        int progressPercentage = 100;
-                        // Progress shows 100 once the next scan, assumed no larger than the
-                        // biggest so far, would reach the volume. With 10240 bytes overall, 9000
-                        // written and a largest scan of 1500, 10500 ≥ 10240 gives 100 and the loop
-                        // ends. With 8000 written it shows 100*8000/10240 = 78.
-                        if (totalWritten + maxScanSize < overallVolume) {
-                            progressPercentage = (int)((100 * totalWritten) / overallVolume);
-                        }
-                        string appendText = String.Format(UIMessages.MsgScanNumberFormatString, msgScanData.ScanData.Number);
-                        bgWorkerRecord.ReportProgress(progressPercentage, appendText);
-
-                        if (totalWritten + maxScanSize >= overallVolume) {
+            // The writer is closed when writing fails, too.
+            try {
+                while (!e.Cancel && !bgWorkerRecord.CancellationPending) {
+                    // The 40 ms timeout makes sure cancellation is checked even when no data arrives.
+                    if (BriviNex.Ports.ProcessDataPortBase.MessageDecoded.WaitOne(40, false)) {
+                        // Cancellation may have been requested during the wait.
+                        if (e.Cancel || bgWorkerRecord.CancellationPending) {
                             break;
+                        }
+                        BriviNex.Messages.RODMessage message = portBase.ReadMessage;
+                        // Only scan data is written, and a message already written is skipped if the
+                        // decode signal fires again before a new message arrives.
+                        if (message is BriviNex.Messages.RODMessageScanData && lastMessage != message) {
+                            BriviNex.Messages.RODMessageScanData msgScanData = message as BriviNex.Messages.RODMessageScanData;
+                            // The writer gets the largest scan size seen so far, which is 0 for the
+                            // first scan.
+                            long written = writer.Write(msgScanData.ScanData, maxScanSize);
+                            totalWritten += written;
+
+                            if (written > maxScanSize) {
+                                maxScanSize = written;
+                            }
+
+                            lastMessage = msgScanData;
+                            int progressPercentage = 100;
+                            // Progress shows 100 once the next scan, assumed no larger than the
+                            // biggest so far, would reach the volume. With 10240 bytes overall, 9000
+                            // written and a largest scan of 1500, 10500 ≥ 10240 gives 100 and the loop
+                            // ends. With 8000 written it shows 100*8000/10240 = 78.
+                            if (totalWritten + maxScanSize < overallVolume) {
+                                progressPercentage = (int)((100 * totalWritten) / overallVolume);
+                            }
+                            string appendText = String.Format(UIMessages.MsgScanNumberFormatString, msgScanData.ScanData.Number);
+                            bgWorkerRecord.ReportProgress(progressPercentage, appendText);
+
+                            if (totalWritten + maxScanSize >= overallVolume) {
+                                break;
+                            }
                         }
                     }
                 }
+            } finally {
+                writer.Close();
             }
-            writer.Close();
             // Setting e.Cancel makes RunWorkerCompleted see Cancelled. Stopping because the volume
             // was reached leaves it false, so the dialog closes.
             if (bgWorkerRecord.CancellationPending) {
@@ -501,9 +508,13 @@ namespace BriviNex.Recording {
 
         private void bgWorkerRecord_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // The process data port is closed whether recording finished or was cancelled.
+            // The process data port is closed whether recording finished, was cancelled or failed.
             configuration.ProcessDataPort.Close();
 
+            // A failed recording is told in its progress form.
+            if (e.Error != null) {
+                progressBarForm.AppendText(e.Error.Message);
+            }
             if (e.Cancelled) {
                 progressBarForm.Close();
                 Show();

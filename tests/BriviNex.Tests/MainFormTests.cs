@@ -184,7 +184,7 @@ namespace BriviNex.Tests
             using (StandIn device = new StandIn(Address))
             using (FormMain form = Start())
             {
-                bool returned = false;
+                bool returned = false, failureTold = false;
                 OnDialog<Recording.FormRecord>(record =>
                 {
                     ((OpenFileDialog)Field(record, "openFileDialog")).FileName = fileName;
@@ -201,6 +201,28 @@ namespace BriviNex.Tests
                     });
                     ((Button)Field(record, "okButton")).PerformClick();
                     returned = record.Visible;
+
+                    // A recording whose second file cannot be written tells so. The device knows no
+                    // segments to report: the first recording left its ASCII protocol with none.
+                    Segment segment = ((ROD4plusAsciiProtocol)((Configuration)Field(form, "mConfiguration")).Protocol).SegmentList[0];
+                    segment.Active = true;
+                    segment.Stop = 528;
+                    string failing = Path.Combine(folder, "failing", "run.csv");
+                    Directory.CreateDirectory(Recording.ScanDataWriter.GetMinorFileName(failing, 1));
+                    ((OpenFileDialog)Field(record, "openFileDialog")).FileName = failing;
+                    ((Control)Field(record, "labelFileName")).Tag = failing;
+                    record.ValidateChildren();
+                    OnDialog<Recording.RecordProgressBarForm>(progress =>
+                    {
+                        Button close = (Button)Field(progress, "buttonCancel");
+                        Control text = (Control)Field(progress, "memoEdit");
+                        MessageBoxes.Pump(20000, () => text.Text.Contains("run_001.csv"));
+                        failureTold = text.Text.Contains("run_001.csv");
+                        close.Focus();
+                        close.PerformClick();
+                    });
+                    ((Button)Field(record, "okButton")).PerformClick();
+                    failureTold &= record.Visible;
                     record.ValidateChildren();
                     ((Button)Field(record, "cancelButton")).PerformClick();
                 });
@@ -208,6 +230,7 @@ namespace BriviNex.Tests
                 Click(form, "barItemRecord");
 
                 Assert.True(returned);
+                Assert.True(failureTold);
                 string[] files = Directory.GetFiles(folder).OrderBy(name => name).ToArray();
                 Assert.True(files.Length > 2);
                 Assert.Equal(Recording.ScanDataWriter.GetMinorFileName(fileName, 0), files[0]);
