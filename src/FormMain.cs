@@ -538,6 +538,7 @@ namespace BriviNex
 				FormRecord formRecord = new FormRecord();
 				formRecord.Initialize(mConfiguration);
 				formRecord.ShowDialog(this);
+				formRecord.Dispose();
 			}
 			finally
 			{
@@ -551,6 +552,7 @@ namespace BriviNex
 			FormAbout formAbout = new FormAbout();
 			formAbout.Initialize(mConfiguration);
 			formAbout.ShowDialog(this);
+			formAbout.Dispose();
 		}
 
 		private void barButtonOpen_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -670,7 +672,9 @@ namespace BriviNex
 			if (!addressChange)
 				formEthernetConnecting.Text = UIMessages.MsgTryingToConnect;
             if (formEthernetConnecting.IsDisposed || formEthernetConnecting.Disposing) return false;
-			if (formEthernetConnecting.ShowDialog() == DialogResult.Abort)
+			DialogResult result = formEthernetConnecting.ShowDialog();
+			formEthernetConnecting.Dispose();
+			if (result == DialogResult.Abort)
 				return false;
 			return true;
 		}
