@@ -321,8 +321,8 @@ namespace BriviNex.Config
 
           if(ProcessDataChannel == YChannel.Y4 && ProcessDataPort != null)
           {
-            var spdp = ProcessDataPort as SerialProcessDataPort;
-            spdp.Baudrate = value;
+            var serialProcessDataPort = ProcessDataPort as SerialProcessDataPort;
+            serialProcessDataPort.Baudrate = value;
           }
         }
         else
@@ -354,12 +354,12 @@ namespace BriviNex.Config
           if(ConfigurationChannel == YChannel.Y4)
           {
             var serial = ConfigurationPort as SerialConfigurationPort;
-            serial.PortBaudrate = (int) value;
+            serial.PortBaudrate = value;
           }
           if(ProcessDataChannel == YChannel.Y4)
           {
             var serial = ProcessDataPort as SerialProcessDataPort;
-            serial.Baudrate = (int) value;
+            serial.Baudrate = value;
           }
         }
       }
@@ -612,8 +612,8 @@ namespace BriviNex.Config
     /// </summary>
     public void ResetLocally()
     {
-      string tmpAssemblyFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-      var defaultConfigFile = Path.Combine(tmpAssemblyFile, DEFAULT_CONFIG_FILE_NAME);
+      string assemblyDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
+      var defaultConfigFile = Path.Combine(assemblyDirectory, DEFAULT_CONFIG_FILE_NAME);
       Load(defaultConfigFile);
       // default.r4p is no file of the user's: the next Save asks for a name.
       mFilename = String.Empty;
@@ -773,10 +773,10 @@ namespace BriviNex.Config
             XmlNode processDataPortNode = nodeList.Item(0);
 
             // A ProcessDataPort element without a Type attribute is treated as Ethernet.
-            string ProcessDataPortType = "Ethernet";
+            string processDataPortType = "Ethernet";
             if(processDataPortNode.Attributes["Type"] != null)
             {
-              ProcessDataPortType = processDataPortNode.Attributes["Type"].Value;
+              processDataPortType = processDataPortNode.Attributes["Type"].Value;
             }
           
             // The existing process data port is dropped so that the ProcessDataChannel setter, in
@@ -788,7 +788,7 @@ namespace BriviNex.Config
 
             mProcessDataPort = null;
 
-            if (ProcessDataPortType.Equals("Ethernet"))
+            if (processDataPortType.Equals("Ethernet"))
             {
               if(processDataPortNode.Attributes["IPAddress"] != null)
               {
@@ -849,11 +849,11 @@ namespace BriviNex.Config
 
             XmlNode configurationPortNode = nodeList[0];
 
-            string cfgPortInterfaceType = configurationPortNode.Attributes["Channel"].Value;
+            string channelName = configurationPortNode.Attributes["Channel"].Value;
 
-            YChannel cfgIFTypeYChannel = (YChannel) Enum.Parse(typeof(YChannel), cfgPortInterfaceType);
+            YChannel channel = (YChannel) Enum.Parse(typeof(YChannel), channelName);
 
-            if(cfgIFTypeYChannel == YChannel.Y2)
+            if(channel == YChannel.Y2)
             {
               if (configurationPortNode.Attributes["IPAddress"] != null)
               {
@@ -865,7 +865,7 @@ namespace BriviNex.Config
               }
               ConfigurationChannel = YChannel.Y2;
             }
-            else if(cfgIFTypeYChannel == YChannel.Y3)
+            else if(channel == YChannel.Y3)
             {
               if (configurationPortNode.Attributes["ComPort"] != null)
               {
@@ -890,7 +890,7 @@ namespace BriviNex.Config
                 }
               }
             }
-            else if(cfgIFTypeYChannel == YChannel.Y4)
+            else if(channel == YChannel.Y4)
             {
               if (configurationPortNode.Attributes["Baudrate"] != null)
               {
@@ -1061,13 +1061,10 @@ namespace BriviNex.Config
       // take separate commands with TRANSMISSION_DELAY pauses and an explicit reset.
       if(rod4plusCapabilities.RequiresCompleteIPSettingChangeMessage)
       {
-        const string STX = "\x02";
-        const string ETX = "\x03";
-
         string message = String.Empty;
 
-        message += "SP SNM " + newSubnetMask + ETX + STX;       
-        message += "SP IP "  + newIpAddress  + ETX + STX; 
+        message += "SP SNM " + newSubnetMask + PortBase.ETX + PortBase.STX;       
+        message += "SP IP "  + newIpAddress  + PortBase.ETX + PortBase.STX; 
         message += "H";
 
         ConfigurationPort.Write(message);
@@ -1090,7 +1087,7 @@ namespace BriviNex.Config
         ConfigurationPort.ResetRod4plus();
       }
 
-      bool isIPConfigurationTransferSucessful = true;
+      bool isIPConfigurationTransferSuccessful = true;
 
       // The device resets with the new address, so the TCP connection to the old address is
       // closed. It has to be reopened against the new one.
@@ -1101,7 +1098,7 @@ namespace BriviNex.Config
       mIPAddress   = IPAddress.Parse(newIpAddress);
       mSubnetMask  = IPAddress.Parse(newSubnetMask);
 
-      if(isIPConfigurationTransferSucessful)
+      if(isIPConfigurationTransferSuccessful)
       {
         RODplusIPAddress = newIpAddress;
         SubnetMask       = newSubnetMask;                
@@ -1112,7 +1109,7 @@ namespace BriviNex.Config
         SubnetMask       = oldSubnetMask;
       }
 
-      return isIPConfigurationTransferSucessful;
+      return isIPConfigurationTransferSuccessful;
     }
 
     /// <summary>
@@ -1413,13 +1410,10 @@ namespace BriviNex.Config
             // Each command is closed by ETX, and the next one is opened by STX, so the three
             // commands (subnet mask, IP address, then H) travel in one write. The framing of the
             // first command and the closing of the last are left to Write.
-            const string STX = "\x02";
-            const string ETX = "\x03";
-
             string message = String.Empty;
 
-            message += "SP SNM " + SubnetMask        + ETX + STX;       
-            message += "SP IP "  + RODplusIPAddress  + ETX + STX; 
+            message += "SP SNM " + SubnetMask        + PortBase.ETX + PortBase.STX;       
+            message += "SP IP "  + RODplusIPAddress  + PortBase.ETX + PortBase.STX; 
             message += "H";
 
             ConfigurationPort.Write(message);
@@ -1480,11 +1474,11 @@ namespace BriviNex.Config
 
         MACAddress = ConfigurationPort.GetMACAddress();
 
-        YChannel cfgChannel = ConfigurationPort.GetChannel();
+        YChannel reportedChannel = ConfigurationPort.GetChannel();
 
         // The device must never report Y3 as its process data channel, so that reply is treated as
         // an invalid configuration and thrown.
-        if(cfgChannel == YChannel.Y3)
+        if(reportedChannel == YChannel.Y3)
         {
           throw new PortException(UIMessages.MsgReceivedInvalidConfiguration);
         }
@@ -1515,7 +1509,7 @@ namespace BriviNex.Config
         }
         mProcessDataPort = null;
 
-        ProcessDataChannel = cfgChannel;
+        ProcessDataChannel = reportedChannel;
       }
       catch
       {

@@ -25,9 +25,9 @@ namespace BriviNex.Config
 
             // channel configuration controls
             this.channelUsage.ParameterizationChannelChanged +=
-                new ChannelUsage.ChannelUsageChangedEventHandler(channelUsage1_ParameterizationChannelChanged);
+                new ChannelUsage.ChannelUsageChangedEventHandler(channelUsage_ParameterizationChannelChanged);
             this.channelUsage.ProcessDataChannelChanged +=
-                new ChannelUsage.ChannelUsageChangedEventHandler(channelUsage1_ProcessDataChannelChanged);
+                new ChannelUsage.ChannelUsageChangedEventHandler(channelUsage_ProcessDataChannelChanged);
 
             this.serialControlPCY4.SerialPortNameChanged +=
                 new SerialControlPC.SerialPortNameChangedEventHandler(
@@ -54,7 +54,7 @@ namespace BriviNex.Config
             if (this.configuration != null)
             {
                 this.configuration.ConfigurationChanged -=
-                    new Configuration.ConfigurationChangedEventHandler(configuration_ConfigurationChanging);
+                    new Configuration.ConfigurationChangedEventHandler(configuration_ConfigurationChanged);
             }
 
             this.configuration = configuration;
@@ -73,11 +73,11 @@ namespace BriviNex.Config
             // Subscribing after the initial update keeps the form in step with channel changes
             // made elsewhere from now on.
             configuration.ConfigurationChanged +=
-                new Configuration.ConfigurationChangedEventHandler(configuration_ConfigurationChanging);
+                new Configuration.ConfigurationChangedEventHandler(configuration_ConfigurationChanged);
             this.Update();
         }
 
-        private void configuration_ConfigurationChanging(Configuration.ConfigurationProperty property, object oldValue, object newValue)
+        private void configuration_ConfigurationChanged(Configuration.ConfigurationProperty property, object oldValue, object newValue)
         {
             if (property == Configuration.ConfigurationProperty.ConfigurationChannel)
             {
@@ -144,15 +144,14 @@ namespace BriviNex.Config
             switch (this.configuration.ConfigurationChannel)
             {
                 case YChannel.Y3:
-                    // The cast through object lets this compile whatever the port's declared type
-                    // is. It throws InvalidCastException at runtime if the port does not implement
+                    // The cast throws InvalidCastException at runtime if the port does not implement
                     // ISerialPort.
-                    serialControlPCY3.Initialize(((ISerialPort)(object)this.configuration.ConfigurationPort).SerialPort, this.configuration.ConfigurationChannel, this.configuration);
-                    serialControlY3.Initialize((ISerialPort)(object)this.configuration.ConfigurationPort, true);
+                    serialControlPCY3.Initialize(((ISerialPort)this.configuration.ConfigurationPort).SerialPort, this.configuration.ConfigurationChannel, this.configuration);
+                    serialControlY3.Initialize((ISerialPort)this.configuration.ConfigurationPort, true);
                     break;
                 case YChannel.Y4:
-                    serialControlPCY4.Initialize(((ISerialPort)(object)this.configuration.ConfigurationPort).SerialPort, this.configuration.ConfigurationChannel, this.configuration);
-                    serialControlY4.Initialize((ISerialPort)(object)this.configuration.ConfigurationPort, false);
+                    serialControlPCY4.Initialize(((ISerialPort)this.configuration.ConfigurationPort).SerialPort, this.configuration.ConfigurationChannel, this.configuration);
+                    serialControlY4.Initialize((ISerialPort)this.configuration.ConfigurationPort, false);
                     break;
             }
 
@@ -161,12 +160,12 @@ namespace BriviNex.Config
             switch (this.configuration.ProcessDataChannel)
             {
                 case YChannel.Y3:
-                    serialControlPCY3.Initialize(((ISerialPort)(object)this.configuration.ProcessDataPort).SerialPort, this.configuration.ProcessDataChannel, this.configuration);
-                    serialControlY3.Initialize((ISerialPort)(object)this.configuration.ProcessDataPort, true);
+                    serialControlPCY3.Initialize(((ISerialPort)this.configuration.ProcessDataPort).SerialPort, this.configuration.ProcessDataChannel, this.configuration);
+                    serialControlY3.Initialize((ISerialPort)this.configuration.ProcessDataPort, true);
                     break;
                 case YChannel.Y4:
-                    serialControlPCY4.Initialize(((ISerialPort)(object)this.configuration.ProcessDataPort).SerialPort, this.configuration.ProcessDataChannel, this.configuration);
-                    serialControlY4.Initialize((ISerialPort)(object)this.configuration.ProcessDataPort, false);
+                    serialControlPCY4.Initialize(((ISerialPort)this.configuration.ProcessDataPort).SerialPort, this.configuration.ProcessDataChannel, this.configuration);
+                    serialControlY4.Initialize((ISerialPort)this.configuration.ProcessDataPort, false);
                     break;
             }
             // Y3 keeps its fixed rate: the control stays marked as Y3 after the Initialize calls.
@@ -174,7 +173,7 @@ namespace BriviNex.Config
         }
 
         // ConfigurationChannel changed
-        private void channelUsage1_ParameterizationChannelChanged(YChannel channel)
+        private void channelUsage_ParameterizationChannelChanged(YChannel channel)
         {
             // If the setting is rejected, the configuration stays unchanged and the selector is
             // reset to the stored channels, so the UI does not show the refused choice.
@@ -191,7 +190,7 @@ namespace BriviNex.Config
         }
 
         // ProcessDataChannel changed
-        private void channelUsage1_ProcessDataChannelChanged(YChannel channel)
+        private void channelUsage_ProcessDataChannelChanged(YChannel channel)
         {
             if (this.configuration.IsValidSetting(Configuration.ConfigurationProperty.ProcessDataChannel, channel))
             {
