@@ -112,8 +112,8 @@ namespace BriviNex.Ports
                         // The cast relies on a Y4 configuration port being a
                         // SerialConfigurationPort. Any other type makes this null and the property
                         // access throws.
-                        SerialPort altport = (configuration.ConfigurationPort as SerialConfigurationPort).SerialPort;
-                        port = new SerialProcessDataPort(configuration, altport);           
+                        SerialPort serialPort = (configuration.ConfigurationPort as SerialConfigurationPort).SerialPort;
+                        port = new SerialProcessDataPort(configuration, serialPort);           
                     }
                     else
                     {

@@ -129,7 +129,7 @@ namespace BriviNex.Ports.Ethernet
         {
             try
             {
-                string message = GetParameterValue("V");
+                string message = GetParameterValue(GET_VERSION);
                 string version = ParseVersion(message);
                 configuration.DeviceVersion = version;
                 return version;
@@ -198,19 +198,18 @@ namespace BriviNex.Ports.Ethernet
         /// <returns>the number of characters read</returns>
         public int Read(byte[] buffer, int bufferSize)
         {
-            int numOfReads = 0;
+            int numRead = 0;
 
             try
             {
                 NetworkStream tcpStream = connector.GetStream();
-                // 10057 is the Winsock code for a socket that is not connected. It is caught
-                // below, so the caller gets 0.
-                if (tcpStream == null) throw new SocketException(10057); // not connected
+                // The exception is caught below, so the caller gets 0.
+                if (tcpStream == null) throw new SocketException((int)SocketError.NotConnected);
                 if (tcpStream.CanRead)
                 {
-                    numOfReads = tcpStream.Read(buffer, 0, bufferSize);
+                    numRead = tcpStream.Read(buffer, 0, bufferSize);
                 }
-                return numOfReads;
+                return numRead;
             }
             catch (Exception exc)
             {
@@ -241,12 +240,12 @@ namespace BriviNex.Ports.Ethernet
             // Waits twice the socket receive timeout. If that runs out, the reader is asked to
             // stop and gets one more wait; only then is the thread aborted. A timeout is always
             // thrown.
-            bool killed = t.Join(2 * connector.Client.ReceiveTimeout);
-            if (!killed)
+            bool ended = t.Join(2 * connector.Client.ReceiveTimeout);
+            if (!ended)
             {
                 worker.KeepRunning = false;
-                killed = t.Join(2 * connector.Client.ReceiveTimeout);
-                if (!killed)
+                ended = t.Join(2 * connector.Client.ReceiveTimeout);
+                if (!ended)
                 {
                     t.Abort();
                 }
@@ -352,7 +351,7 @@ namespace BriviNex.Ports.Ethernet
                     {
                         readMessage = message;
                     }
-                    else if (message.Equals("GP"))
+                    else if (message.Equals(GET_PARAM_UNSUPPORTED))
                     {
                         readMessage = message;
                     }

@@ -95,12 +95,11 @@ namespace BriviNex.Ports.Ethernet
         #region Private Methods
         private bool CheckIPConfiguration()
         {
-            IPAddress ipAddress = address;
             // Loopback, broadcast, any and none addresses cannot belong to a scanner.
-            if (IPAddress.IsLoopback(ipAddress) ||
-                ipAddress.Equals(IPAddress.Broadcast) ||
-                ipAddress.Equals(IPAddress.Any) ||
-                ipAddress.Equals(IPAddress.None))
+            if (IPAddress.IsLoopback(address) ||
+                address.Equals(IPAddress.Broadcast) ||
+                address.Equals(IPAddress.Any) ||
+                address.Equals(IPAddress.None))
             {
                 throw new ArgumentException(UIMessages.MsgInvalidIPAddress);
             }
@@ -108,7 +107,7 @@ namespace BriviNex.Ports.Ethernet
             // because it would test the PC, not the scanner.
             foreach (NetworkInterfaceInformation ni in NetworkInterfaces.GetAllNetworkInterfaces())
             {
-                if (ni.IpAddress.Equals(ipAddress.ToString()))
+                if (ni.IpAddress.Equals(address.ToString()))
                 {
                     throw new ArgumentException(UIMessages.MsgInvalidIPAddress);
                 }

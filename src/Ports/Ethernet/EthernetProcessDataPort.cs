@@ -28,8 +28,8 @@ namespace BriviNex.Ports.Ethernet
             connector = TCPConnector.GetInstance(configuration);
             // A timeout of 0 means reads do not time out. The polling in Read relies on
             // DataAvailable instead of timeouts.
-            connector.Client.ReceiveTimeout = 0;
-            connector.Client.Client.ReceiveTimeout = 0;
+            connector.Client.ReceiveTimeout = READ_TIMEOUT;
+            connector.Client.Client.ReceiveTimeout = READ_TIMEOUT;
         }
 
         /// <summary>
@@ -41,8 +41,8 @@ namespace BriviNex.Ports.Ethernet
             {
                 // Set again on every Open, in case another user of the connector has changed the
                 // timeouts since the constructor ran.
-                connector.Client.ReceiveTimeout = 0;
-                connector.Client.Client.ReceiveTimeout = 0;
+                connector.Client.ReceiveTimeout = READ_TIMEOUT;
+                connector.Client.Client.ReceiveTimeout = READ_TIMEOUT;
                 if (!IsOpen)
                 {
                     if (traceSwitch.TraceInfo)

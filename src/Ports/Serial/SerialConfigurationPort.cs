@@ -348,11 +348,11 @@ namespace BriviNex.Ports.Serial
                 mSerialPort.DiscardInBuffer();
             }
 
-            Write("V");
+            Write(GET_VERSION);
             lock (LockObject)
             {
                 message = mSerialPort.ReadLine();
-                while (message.IndexOf("V") == -1)
+                while (message.IndexOf(GET_VERSION) == -1)
                 {
                     message = mSerialPort.ReadLine();
                 }

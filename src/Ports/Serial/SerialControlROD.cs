@@ -42,7 +42,7 @@ namespace BriviNex.Ports.Serial {
 				if (value) {
 					// Selecting the item raises SelectedValueChanged, but isY3 is already true, so
 					// the handler does not report this forced speed to listeners.
-					cbBaudrates.SelectedItem = 57600.ToString();
+					cbBaudrates.SelectedItem = SerialConstants.Y3Baudrate.ToString();
 					groupControl.Text = UIMessages.LabelSerialY3;
 				} else {
 					groupControl.Text = UIMessages.LabelSerialY4;

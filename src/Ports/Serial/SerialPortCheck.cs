@@ -113,24 +113,24 @@ namespace BriviNex.Ports.Serial
                         port.Open();
                         this.isPortOpenSuccessful = true;
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
                         if (traceSwitch.TraceError) 
                         {
-                            Trace.WriteLine(ex2.Message);
+                            Trace.WriteLine(ex.Message);
                         }
                         // Only the message of the failed retry is kept; the first exception is
                         // discarded.
-                        this.infoMessage = ex2.Message;
+                        this.infoMessage = ex.Message;
                     }
                 }
-                catch (Exception ex3)
+                catch (Exception ex)
                 {
                     if (traceSwitch.TraceError) 
                     {
-                        Trace.WriteLine(ex3.Message);
+                        Trace.WriteLine(ex.Message);
                     }
-                    this.infoMessage = ex3.Message;
+                    this.infoMessage = ex.Message;
                 }
             }
 
@@ -149,15 +149,15 @@ namespace BriviNex.Ports.Serial
         /// </summary>
         public void CheckDataTransfer()
         {
-            SerialConfigurationPort serialPort = null;
+            SerialConfigurationPort configurationPort = null;
             try
             {
                 // create a configuration port
-                serialPort = new SerialConfigurationPort(port, YChannel.Y3);
+                configurationPort = new SerialConfigurationPort(port, YChannel.Y3);
                 // open this port
-                if (!serialPort.IsOpen) 
+                if (!configurationPort.IsOpen) 
                 {
-                    serialPort.Open();
+                    configurationPort.Open();
                 }
 
                 // discard all remaining bytes from the last port usage
@@ -171,7 +171,7 @@ namespace BriviNex.Ports.Serial
                 } while (port.BytesToRead > 0);
 
                 // request the version of the device
-                string portVersion = serialPort.GetVersion();
+                string portVersion = configurationPort.GetVersion();
 
                 // if the version is valid, the data transfer was successful
                 if (portVersion == null)
@@ -199,10 +199,10 @@ namespace BriviNex.Ports.Serial
             // close the configuration port
             try 
             {
-                if (serialPort != null)
+                if (configurationPort != null)
                 {
                     // Close errors are ignored so they cannot replace the result of the check.
-                    serialPort.Close();
+                    configurationPort.Close();
                 }
             }
             catch 

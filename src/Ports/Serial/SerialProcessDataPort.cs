@@ -25,10 +25,10 @@ namespace BriviNex.Ports.Serial
 			mSerialPort.Parity = Parity.None;
 			mSerialPort.StopBits = StopBits.One;
 			mSerialPort.Handshake = Handshake.None;
-			mSerialPort.ReadTimeout = 2000;
+			mSerialPort.ReadTimeout = SerialConstants.ReadTimeout;
 			// Each message ends with ETX (0x03), so NewLine is set to ETX and line-based reads
 			// stop at the end of a message.
-			mSerialPort.NewLine = Convert.ToChar(3).ToString();
+			mSerialPort.NewLine = ETX.ToString();
 
 			mSerialPort.ErrorReceived += new SerialErrorReceivedEventHandler(mSerialPort_ErrorReceived);
 		}
@@ -142,9 +142,9 @@ namespace BriviNex.Ports.Serial
 				if (mSerialPort.IsOpen)
 				{
 					messageBlock = String.Empty;
-					messageBlock += Convert.ToChar(2);
+					messageBlock += STX;
 					messageBlock += message;
-					messageBlock += Convert.ToChar(3);
+					messageBlock += ETX;
 					try
 					{
 						ClearBuffers();
