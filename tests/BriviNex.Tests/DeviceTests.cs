@@ -7,6 +7,7 @@ using System.Threading;
 
 using BriviNex.Config;
 using BriviNex.Ports;
+using BriviNex.Ports.Ethernet;
 using BriviNex.Protocols;
 using BriviNex.Protocols.ROD4;
 using BriviNex.Protocols.ROD4plus;
@@ -49,7 +50,7 @@ namespace BriviNex.Tests
         [Fact]
         public void ReplyArrivingInTwoSegmentsIsRead()
         {
-            TcpListener listener = new TcpListener(IPAddress.Parse("127.0.0.18"), 9008);
+            TcpListener listener = new TcpListener(IPAddress.Parse("127.0.0.18"), EthernetConstants.ROD4plusPort);
             listener.Start();
             Thread device = new Thread(() =>
             {
