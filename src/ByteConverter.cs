@@ -11,8 +11,7 @@ namespace BriviNex
             short high = highByte;
             short low = lowByte;
             high *= 256;
-            short uvalue = (short)(high | low);
-            return uvalue;
+            return (short)(high | low);
         }
 
         /// <summary>

@@ -239,9 +239,9 @@ namespace BriviNex.Recording {
             }
 
             // The check uses the name of the first split file (index 0), not the chosen name.
-            string result = ScanDataWriter.GetMinorFileName(fileName, 0);
+            string firstFileName = ScanDataWriter.GetMinorFileName(fileName, 0);
             try {
-                FileInfo fi = new FileInfo(result);
+                FileInfo fi = new FileInfo(firstFileName);
                 if (fi.Exists && fi.IsReadOnly) {
                     return false;
                 }
@@ -289,8 +289,7 @@ namespace BriviNex.Recording {
                 // C:\data\scans\run.csv appears as "...\scans\run.csv".
                 labelFileName.Tag = openFileDialog.FileName;
                 FileInfo fi = new FileInfo(openFileDialog.FileName);
-                string showFileName = "...\\" + fi.Directory.Name + "\\" + fi.Name;
-                labelFileName.Text = showFileName;
+                labelFileName.Text = "...\\" + fi.Directory.Name + "\\" + fi.Name;
 
                 // OK is enabled only when all three checks pass.
                 okButton.Enabled = ValidateMaxFileSize() && ValidateOverallVolume() && ValidateTargetFileName(labelFileName.Tag as string);
@@ -304,15 +303,13 @@ namespace BriviNex.Recording {
                 // The finally block restores the cursor on every early return.
                 Cursor = Cursors.WaitCursor;
 
-                bool result;
                 try {
                     // The process data port is closed only when it uses a different channel from
                     // the configuration port. On a shared channel it stays open.
                     if (configuration.ProcessDataPort.IsOpen && configuration.ProcessDataChannel != configuration.ConfigurationChannel) {
                         configuration.ProcessDataPort.Close();
                     }
-                    result = configuration.OpenConfigurationPort(true);
-                    if (!result) {
+                    if (!configuration.OpenConfigurationPort(true)) {
                         return;
                     }
                 } catch (Exception ex) {
@@ -333,9 +330,7 @@ namespace BriviNex.Recording {
                         }
                         if (protocol != null) {
                             try {
-                                SegmentList result2;
-                                result2 = configuration.SetSegments();
-                                if (result2 == null) {
+                                if (configuration.SetSegments() == null) {
                                     MessageBox.Show(this, UIMessages.MsgSegmentsTransferFailed, UIMessages.MsgError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     return;
                                 }
@@ -479,8 +474,7 @@ namespace BriviNex.Recording {
                             if (totalWritten + maxScanSize < overallVolume) {
                                 progressPercentage = (int)((100 * totalWritten) / overallVolume);
                             }
-                            string appendText = String.Format(UIMessages.MsgScanNumberFormatString, msgScanData.ScanData.Number);
-                            bgWorkerRecord.ReportProgress(progressPercentage, appendText);
+                            bgWorkerRecord.ReportProgress(progressPercentage, String.Format(UIMessages.MsgScanNumberFormatString, msgScanData.ScanData.Number));
 
                             if (totalWritten + maxScanSize >= overallVolume) {
                                 break;
@@ -501,7 +495,7 @@ namespace BriviNex.Recording {
         private void bgWorkerRecord_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             if (e.UserState is string) {
-                progressBarForm.AppendText(e.UserState as string);
+                progressBarForm.SetText(e.UserState as string);
             }
             progressBarForm.SetProgress(e.ProgressPercentage);
         }
@@ -513,7 +507,7 @@ namespace BriviNex.Recording {
 
             // A failed recording is told in its progress form.
             if (e.Error != null) {
-                progressBarForm.AppendText(e.Error.Message);
+                progressBarForm.SetText(e.Error.Message);
             }
             if (e.Cancelled) {
                 progressBarForm.Close();

@@ -36,12 +36,12 @@ namespace BriviNex.Recording
 			progressBar.Position = 0;
 		}
 
-		private void simpleButton1_Click(object sender, System.EventArgs e)
+		private void buttonCancel_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
 
-		public void AppendText( string text )
+		public void SetText( string text )
 		{
 			// Replaces the whole text; nothing is appended.
 			memoEdit.Text = text;
@@ -124,7 +124,7 @@ namespace BriviNex.Recording
 			this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			resources.ApplyResources(this.buttonCancel, "buttonCancel");
 			this.buttonCancel.Name = "buttonCancel";
-			this.buttonCancel.Click += new System.EventHandler(this.simpleButton1_Click);
+			this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
 			// 
 			// RecordProgressBarForm
 			// 

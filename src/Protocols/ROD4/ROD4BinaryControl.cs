@@ -219,13 +219,13 @@ namespace BriviNex.Protocols.ROD4
     {
       this.configuration = configuration;
 
-      ROD4BinaryProtocol p = configuration.Protocol as ROD4BinaryProtocol;
-      if (p == null)
+      ROD4BinaryProtocol protocol = configuration.Protocol as ROD4BinaryProtocol;
+      if (protocol == null)
         throw new System.ArgumentException("Configuration.Protocol is not an instance of ROD4BinaryProtocol");
 
-      Start = p.Start;
-      Stop = p.Stop;
-      Resolution = p.Resolution;
+      Start = protocol.Start;
+      Stop = protocol.Stop;
+      Resolution = protocol.Resolution;
     }
 
     /// <summary>
@@ -321,22 +321,22 @@ namespace BriviNex.Protocols.ROD4
     /// </summary>
     private void spinEditGap_Validated(object sender, System.EventArgs e)
     {
-      ROD4BinaryProtocol cfg = configuration.Protocol as ROD4BinaryProtocol;
+      ROD4BinaryProtocol protocol = configuration.Protocol as ROD4BinaryProtocol;
 
-      if (cfg != null)
+      if (protocol != null)
       {
-        if (Resolution != cfg.Resolution)
+        if (Resolution != protocol.Resolution)
           SetBinaryOutputParameters(Start, Stop, Resolution);
       }
     }
 
     private void spinEditStop_Validated(object sender, System.EventArgs e)
     {
-      ROD4BinaryProtocol cfg = configuration.Protocol as ROD4BinaryProtocol;
+      ROD4BinaryProtocol protocol = configuration.Protocol as ROD4BinaryProtocol;
 
-      if (cfg != null)
+      if (protocol != null)
       {
-        if (Stop != cfg.Stop)
+        if (Stop != protocol.Stop)
           SetBinaryOutputParameters(Start, Stop, Resolution);
       }
     }
@@ -347,11 +347,11 @@ namespace BriviNex.Protocols.ROD4
     /// </summary>
     private void spinEditStart_Validated(object sender, System.EventArgs e)
     {
-      ROD4BinaryProtocol cfg = configuration.Protocol as ROD4BinaryProtocol;
+      ROD4BinaryProtocol protocol = configuration.Protocol as ROD4BinaryProtocol;
 
-      if (cfg != null)
+      if (protocol != null)
       {
-        if (Start != cfg.Start)
+        if (Start != protocol.Start)
           SetBinaryOutputParameters(Start, Stop, Resolution);
       }
     }

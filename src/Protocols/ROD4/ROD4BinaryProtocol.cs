@@ -329,12 +329,12 @@ namespace BriviNex.Protocols.ROD4
                     // The low two bits of the second byte give the number of extra header bytes to
                     // skip. Example: 0x05 gives 1, so data starts at index 2 and the last byte is
                     // dropped from the end.
-                    int hL = rawMessage[1];
-                    byte nHL = (byte)(hL & 3);
+                    int frameHeader = rawMessage[1];
+                    byte headerLength = (byte)(frameHeader & 3);
 
                     // A frame too short for this range throws, is caught below and makes the
                     // result null, so Decode emits no message.
-                    ByteCollection newRawMessage = rawMessage.GetRange(nHL + 1, rawMessage.Count - nHL - 2);
+                    ByteCollection newRawMessage = rawMessage.GetRange(headerLength + 1, rawMessage.Count - headerLength - 2);
 
                     DecodeMessage(newRawMessage, (RODMessageScanData)rodMessage);
                 }
@@ -431,12 +431,12 @@ namespace BriviNex.Protocols.ROD4
 
                 for (int i = 0; i < numValues; i++)
                 {
-                    // Values are big-endian pairs: a6 is the high byte, a7 the low byte.
-                    byte a6 = rawMessage[13 + 2 * i];
-                    byte a7 = rawMessage[13 + 2 * i + 1];
+                    // Values are big-endian pairs.
+                    byte highByte = rawMessage[13 + 2 * i];
+                    byte lowByte = rawMessage[13 + 2 * i + 1];
 
                     // MSB first, also Low-High
-                    int wert = ByteConverter.ToSingleValue(0x00, 0x00, a6, a7);
+                    int wert = ByteConverter.ToSingleValue(0x00, 0x00, highByte, lowByte);
 
                     scanSeg.Add(wert);
                 }

@@ -331,7 +331,7 @@ namespace BriviNex.Protocols.ROD4plus {
 
             // Create the fixed twelve rows once; later updates only overwrite them by index and
             // never add or remove rows.
-            for(int i = 0; i < 12; i++) {
+            for(int i = 0; i < ROD4plusAsciiProtocol.MAX_SEGMENTS; i++) {
                 SegmentDataSet.SegmentDataTableRow newRow = mSegmentDataSet.SegmentDataTable.NewSegmentDataTableRow();
                 newRow.Nummer = i + 1;
                 mSegmentDataSet.SegmentDataTable.AddSegmentDataTableRow(newRow);
@@ -341,8 +341,8 @@ namespace BriviNex.Protocols.ROD4plus {
         public void UpdateSegmentList(SegmentList segmentList) {
             // Rows are copied by index into an existing list; a list of any other length is left
             // untouched, so no segment is written at all.
-            if(segmentList.Count == 12) {
-                for(int i = 0; i < 12; i++) {
+            if(segmentList.Count == ROD4plusAsciiProtocol.MAX_SEGMENTS) {
+                for(int i = 0; i < ROD4plusAsciiProtocol.MAX_SEGMENTS; i++) {
                     // Commit any pending grid edit before reading rows, otherwise a value still in
                     // the cell editor would be missed.
                     segmentDataTableBindingSource.EndEdit();
@@ -376,7 +376,7 @@ namespace BriviNex.Protocols.ROD4plus {
         /// </summary>
         public void UpdateSegmentTable(SegmentList segmentList, Rod4plusCapabilities capabilities, CoordinateType coordinateType) {
             //Fill grid
-            for(int i = 0; i < 12; i++) {
+            for(int i = 0; i < ROD4plusAsciiProtocol.MAX_SEGMENTS; i++) {
                 SegmentDataSet.SegmentDataTableRow row = mSegmentDataSet.SegmentDataTable[i];
                 Segment segment = segmentList[i];
                 row.Aktiv = segment.Active;
@@ -434,15 +434,15 @@ namespace BriviNex.Protocols.ROD4plus {
             gridControl1.PerformLayout();
         }
 
-        private void UpdateColumn(DevExpress.XtraGrid.Columns.GridColumn colum, bool enabledState) {
+        private void UpdateColumn(DevExpress.XtraGrid.Columns.GridColumn column, bool enabledState) {
             // Setting AllowFocus to false as well keeps keyboard navigation from entering a
             // disabled column.
-            colum.OptionsColumn.ReadOnly = !enabledState;
-            colum.OptionsColumn.AllowFocus = enabledState;
+            column.OptionsColumn.ReadOnly = !enabledState;
+            column.OptionsColumn.AllowFocus = enabledState;
             if(enabledState)
-                colum.AppearanceCell.Reset();
+                column.AppearanceCell.Reset();
             else
-                colum.AppearanceCell.BackColor = Color.LightGray;
+                column.AppearanceCell.BackColor = Color.LightGray;
         }
 
         /// <summary>
@@ -462,23 +462,19 @@ namespace BriviNex.Protocols.ROD4plus {
                     // Start and stop angles are checked with the same min-not-above-max rule as
                     // the limit pairs.
                     if (!CheckMinSmallerMaxValueColumns(curRow, colStart, colStop)) {
-                        string errorText = string.Format(template, curRow.Nummer, UIMessages.LabelAngle);
-                        buf.AppendLine(errorText);
+                        buf.AppendLine(string.Format(template, curRow.Nummer, UIMessages.LabelAngle));
                         validInput = false;
                     }
                     if (!CheckMinSmallerMaxValueColumns(curRow, colMinX, colMaxX)) {
-                        string errorText = string.Format(template, curRow.Nummer, UIMessages.LabelX);
-                        buf.AppendLine(errorText);
+                        buf.AppendLine(string.Format(template, curRow.Nummer, UIMessages.LabelX));
                         validInput = false;
                     }
                     if(!CheckMinSmallerMaxValueColumns(curRow, colMinY, colMaxY)) {
-                        string errorText = string.Format(template, curRow.Nummer, UIMessages.LabelY);
-                        buf.AppendLine(errorText);
+                        buf.AppendLine(string.Format(template, curRow.Nummer, UIMessages.LabelY));
                         validInput = false;
                     }
                     if(!CheckMinSmallerMaxValueColumns(curRow,colMinRadius, colMaxRadius)) {
-                        string errorText = string.Format(template, curRow.Nummer, UIMessages.LabelRadius);
-                        buf.AppendLine(errorText);
+                        buf.AppendLine(string.Format(template, curRow.Nummer, UIMessages.LabelRadius));
                         validInput = false;
                     }
                 }

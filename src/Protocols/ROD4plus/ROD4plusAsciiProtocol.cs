@@ -40,8 +40,8 @@ namespace BriviNex.Protocols.ROD4plus
         {
             // Telegrams are framed by single STX and ETX bytes. FindHeader and FindFooter search
             // for these.
-            Header = new byte[] { 0x02 }; // STX
-            Footer = new byte[] { 0x03 }; // ETX
+            Header = new byte[] { (byte)PortBase.STX };
+            Footer = new byte[] { (byte)PortBase.ETX };
 
             Segment segment;
 
@@ -64,8 +64,8 @@ namespace BriviNex.Protocols.ROD4plus
         /// </summary>
         public ROD4plusAsciiProtocol(SegmentList segmentList) : base()
         {
-            Header = new byte[]{ 0x02 }; // STX
-            Footer = new byte[]{ 0x03 }; // ETX
+            Header = new byte[]{ (byte)PortBase.STX };
+            Footer = new byte[]{ (byte)PortBase.ETX };
 
             mSegmentList = segmentList;
         }
@@ -227,8 +227,7 @@ namespace BriviNex.Protocols.ROD4plus
 
             if (traceMemory.TraceInfo)
             {
-                long totalMemory = GC.GetTotalMemory(false);
-                Trace.Write(totalMemory + "  ");
+                Trace.Write(GC.GetTotalMemory(false) + "  ");
             }
 
             if (traceMemory.TraceInfo)
