@@ -142,7 +142,7 @@ namespace BriviNex
             // 
             resources.ApplyResources(this.simpleButton2, "simpleButton2");
             this.simpleButton2.Name = "simpleButton2";
-            this.simpleButton2.Click += new System.EventHandler(this.simpleButton1_Click);
+            this.simpleButton2.Click += new System.EventHandler(this.simpleButton2_Click);
             // 
             // pictureBox4
             // 
@@ -211,10 +211,10 @@ namespace BriviNex
         #endregion
 
         /// <summary>
-        /// Wired to simpleButton2's Click in InitializeComponent despite its name, and
-        /// simpleButton1 is never added to the form.
+        /// Wired to simpleButton2's Click in InitializeComponent; simpleButton1 is never added to
+        /// the form.
         /// </summary>
-        private void simpleButton1_Click(object sender, System.EventArgs e)
+        private void simpleButton2_Click(object sender, System.EventArgs e)
         {
             Close();
         }

@@ -9,6 +9,7 @@ namespace BriviNex
 	using NationalInstruments.UI;
 	using NationalInstruments.UI.WindowsForms;
 	using BriviNex.Scanning;
+	using BriviNex.Protocols.ROD4plus;
 
 	/// <summary>
 	/// Represents a window that displays graph data.
@@ -196,8 +197,7 @@ namespace BriviNex
 			{
 				for (int i = 0; i < annotations.Count; i++)
 				{
-					PlotAnnotation plotAnnotation = annotations[i] as PlotAnnotation;
-					SetAnnotationsVisible(plotAnnotation, value);
+					SetAnnotationsVisible(annotations[i] as PlotAnnotation, value);
 				}
 			}
 		}
@@ -275,10 +275,10 @@ namespace BriviNex
 			// segmentPlots.
 			for (int i = scan.ScanSegments.Count; i < 12; i++)
 			{
-				var scanSegment = (ScatterPlot)segmentPlots[i];
-				if (scanSegment.IsDisposed == false)
+				var scanSegmentPlot = (ScatterPlot)segmentPlots[i];
+				if (scanSegmentPlot.IsDisposed == false)
 				{
-					scanSegment.ClearData();
+					scanSegmentPlot.ClearData();
 				}
 			}
 			this.UpdateScaling();
@@ -302,7 +302,7 @@ namespace BriviNex
 				// profile is framed by the origin: PlotXY replaces the data with (0,0), the
 				// profile is appended, and (0,0) closes it, so a segment of points P1..Pn draws
 				// 0,P1..Pn,0.
-				if (scanSegment.Segment.ExtremeValuesActive && scanSegment.XValues.Length == 6)
+				if (scanSegment.Segment.ExtremeValuesActive && scanSegment.XValues.Length == ROD4plusAsciiProtocol.EXTREME_VALUES_COUNT)
 				{
 					scanSegmentPlot.PlotXYAppend(x, y);
 				}
@@ -351,7 +351,7 @@ namespace BriviNex
 			}
 			var plotAnnotation = annotations[index] as PlotAnnotation;
 			//check for min max values
-			if (scanSegment.Segment.ExtremeValuesActive == true && scanSegment.XValues.Length != 6 && traceTiming.TraceError)
+			if (scanSegment.Segment.ExtremeValuesActive == true && scanSegment.XValues.Length != ROD4plusAsciiProtocol.EXTREME_VALUES_COUNT && traceTiming.TraceError)
 			{
 				Trace.WriteLine("ExtremeValues are active for segment but point count is " + scanSegment.XValues.Length);
 			}
@@ -362,7 +362,7 @@ namespace BriviNex
 			}
 			// Exactly six points are read as the extreme values in the fixed order MinX, MaxX,
 			// MinY, MaxY, MinRadius, MaxRadius; any other count is drawn as an ordinary line.
-			if (scanSegment.Segment.ExtremeValuesActive == true && scanSegment.XValues.Length == 6)
+			if (scanSegment.Segment.ExtremeValuesActive == true && scanSegment.XValues.Length == ROD4plusAsciiProtocol.EXTREME_VALUES_COUNT)
 			{
 				plotAnnotation.MinX.SetPosition(scanSegment.XValues[0], scanSegment.YValues[0]);
 				plotAnnotation.MaxX.SetPosition(scanSegment.XValues[1], scanSegment.YValues[1]);
@@ -406,14 +406,13 @@ namespace BriviNex
 					// The x range is made symmetric about zero from the larger absolute bound,
 					// then widened by one twentieth. Example: XMin -300, XMax 200 gives 300, then
 					// 315, so the range is -315..315.
-					double xMinAbs = Math.Abs(currentScan.ScanBounds.XMax);
-					double xMaxAbs = Math.Abs(currentScan.ScanBounds.XMin);
-					double xMax = xMinAbs > xMaxAbs ? xMinAbs : xMaxAbs;
+					double xMaxAbs = Math.Abs(currentScan.ScanBounds.XMax);
+					double xMinAbs = Math.Abs(currentScan.ScanBounds.XMin);
+					double xMax = xMaxAbs > xMinAbs ? xMaxAbs : xMinAbs;
 					//Add five Percent of offset to the borders.
 					xMax = xMax + (xMax / 20);
 					double xMin = -xMax;
-					var xAxisRange = new Range(xMin, xMax);
-					scatterGraph1.XAxes[0].Range = xAxisRange;
+					scatterGraph1.XAxes[0].Range = new Range(xMin, xMax);
 					// The y range keeps its own bounds and is widened by one twentieth of its span
 					// at each end. Example: YMin 100, YMax 500 gives an offset of 20 and a range
 					// of 80..520.
@@ -427,8 +426,7 @@ namespace BriviNex
 					{
 						return;
 					}
-					Range yAxisRange = new Range(yMin, yMax);
-					scatterGraph1.YAxes[0].Range = yAxisRange;
+					scatterGraph1.YAxes[0].Range = new Range(yMin, yMax);
 					mFirstView = false;
 				}
 			}
@@ -478,13 +476,11 @@ namespace BriviNex
 				// Captions for points right of zero are moved left by twice the offset, and
 				// captions at or left of zero are moved right, so the labels are placed toward the
 				// middle of the graph.
-				var alignment = new AnnotationCaptionAlignment(BoundsAlignment.None, -(PlotAnnotation.ANNOTATION_X_OFFSET*2), PlotAnnotation.ANNOTATION_Y_OFFSET);
-				annotation.CaptionAlignment = alignment;
+				annotation.CaptionAlignment = new AnnotationCaptionAlignment(BoundsAlignment.None, -(PlotAnnotation.ANNOTATION_X_OFFSET*2), PlotAnnotation.ANNOTATION_Y_OFFSET);
 			}
 			else
 			{
-				var alignment = new AnnotationCaptionAlignment(BoundsAlignment.None, PlotAnnotation.ANNOTATION_X_OFFSET, PlotAnnotation.ANNOTATION_Y_OFFSET);
-				annotation.CaptionAlignment = alignment;
+				annotation.CaptionAlignment = new AnnotationCaptionAlignment(BoundsAlignment.None, PlotAnnotation.ANNOTATION_X_OFFSET, PlotAnnotation.ANNOTATION_Y_OFFSET);
 			}
 		}
 

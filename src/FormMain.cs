@@ -202,7 +202,6 @@ namespace BriviNex
 					navBarItemVersion.Enabled = mConfiguration.ProcessDataChannel != mConfiguration.ConfigurationChannel;
 					break;
 				case ProtocolId.ROD4plusAscii:
-					ROD4plusAsciiProtocol prot = (ROD4plusAsciiProtocol)mConfiguration.Protocol;
 					navBarItemM.Enabled = true;
 					navBarItemVersion.Enabled = true;
 					dockPanelProzessDaten.Visibility = DevExpress.XtraBars.Docking.DockVisibility.AutoHide;
@@ -237,8 +236,7 @@ namespace BriviNex
                         }
                         if (version != null)
                         {
-                            RODMessage data = new RODMessage(version);
-                            controlTerminalToolbox.RefreshData(data);
+                            controlTerminalToolbox.RefreshData(new RODMessage(version));
                         }
                     }
                 }
@@ -257,7 +255,7 @@ namespace BriviNex
                         // Decoding must be running or the reply to "V" never reaches the terminal.
                         if (!mConfiguration.ProcessDataPort.DoDecode)
                             mConfiguration.ProcessDataPort.StartDecoding();
-                        mConfiguration.ProcessDataPort.Write("V");
+                        mConfiguration.ProcessDataPort.Write(ConfigurationPortBase.GET_VERSION);
                     }
                 }
             }
@@ -288,7 +286,7 @@ namespace BriviNex
 				mConfiguration.ProcessDataPort.StopProcessingDataOutput();
 		}
 
-		private void navBarItemMsingle_LinkClicked(
+		private void navBarItemMsingle_LinkPressed(
 			object sender, DevExpress.XtraNavBar.NavBarLinkEventArgs e)
 		{
 			Cursor = Cursors.WaitCursor;
@@ -1166,7 +1164,7 @@ namespace BriviNex
 			// 
 			resources.ApplyResources(this.navBarItemM, "navBarItemM");
 			this.navBarItemM.Name = "navBarItemM";
-			this.navBarItemM.LinkPressed += new DevExpress.XtraNavBar.NavBarLinkEventHandler(this.navBarItemMsingle_LinkClicked);
+			this.navBarItemM.LinkPressed += new DevExpress.XtraNavBar.NavBarLinkEventHandler(this.navBarItemMsingle_LinkPressed);
 			// 
 			// navBarItem6
 			// 
