@@ -134,7 +134,7 @@ namespace BriviNex.Config
     // version changes.
     // /// </summary>
     // /// <remarks>
-    // The value of DeviceCap must not be null.
+    // The value of DeviceCapabilities must not be null.
     // </remarks>
     public Rod4plusCapabilities DeviceCapabilities
     {

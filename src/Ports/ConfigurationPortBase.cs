@@ -17,7 +17,7 @@ namespace BriviNex.Ports
     /// For an example see any class deriving from this class.<br/>
     /// <b>See also:</b><br/>
     /// - DeviceConnector <br/>
-    /// - SerialPortConfigurationPort <br/>
+    /// - SerialConfigurationPort <br/>
     /// - EthernetConfigurationPort
     /// </remarks>
     public abstract class ConfigurationPortBase : PortBase

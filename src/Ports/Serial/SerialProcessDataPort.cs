@@ -48,7 +48,7 @@ namespace BriviNex.Ports.Serial
 				Trace.WriteLine(this + "," + this.PortName +" received error: " + Enum.GetName(typeof(SerialError), e.EventType));
 		}
 
-		#region Implementation of IClientPort
+		#region Opening and closing
 		public override void Open()
 		{
 			lock (LockObject)
@@ -128,7 +128,7 @@ namespace BriviNex.Ports.Serial
 			}
 		}
 		
-		#region Implementation of IClientStream
+		#region Writing and reading
 		/// <summary>
 		/// Frames the message as STX (0x02) + message + ETX (0x03). A failed write is only traced
 		/// and raises no transmitted event.
@@ -266,7 +266,7 @@ namespace BriviNex.Ports.Serial
 		}
 		#endregion
 		
-		#region Overrides of clientPortBase
+		#region Overrides of PortBase
 
 		public override PortType PortType
 		{
