@@ -43,7 +43,10 @@ namespace BriviNex.Tests
         public StandIn(string address, string version = "01.03.05", bool serialLines = false)
         {
             Address = address;
-            string arguments = " --address " + address + " --version " + version + " --still --quiet --rate 20";
+            // Five scans a second, so that a busy machine still plots them as they come: the main
+            // window plots every scan posted to it, and Application.DoEvents returns only once
+            // none is left.
+            string arguments = " --address " + address + " --version " + version + " --still --quiet --rate 5";
             if (serialLines)
             {
                 Y3 = "/dev/ttyS" + nextLine++;
